@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class BatchDelete : BaseCard 
+{
+	public override void Activate()
+    {
+		base.Activate();
+
+		GameBoardManager.Instance.PlayOneShotAction( CardManager.Card.BatchDelete );
+		FabricManagerExt.Instance.PlaySFX_2D(FabricManagerExt.SoundEvent.ui_tz_Pcard_active);
+		CardManager.Instance.ShowTextEffect(LocalizationManager.Instance.GetString("id_InGame_BatchDelete"));
+		
+	}
+
+}

@@ -1,0 +1,13 @@
+using WellFired.InputManager;
+using UnityEngine;
+
+public class LevelUp : BaseCard 
+{
+	public override void Activate()
+    {
+		base.Activate();
+		GameBoardManager.Instance.PlayOneShotAction( CardManager.Card.LevelUp );
+		FabricManagerExt.Instance.PlaySFX_2D(FabricManagerExt.SoundEvent.ui_tz_Pcard_active);
+		CardManager.Instance.ShowTextEffect(LocalizationManager.Instance.GetString("id_InGame_LevelUp"));
+	}
+}

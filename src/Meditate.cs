@@ -1,0 +1,23 @@
+using UnityEngine;
+
+public class Meditate : BaseCard 
+{
+	
+
+	public override void Activate()
+    {
+		base.Activate();
+		GameBoardManager.Instance.RefillTimeOrMoves();
+		GameBoardManager.Instance.OneShotActionDone();
+		
+		FabricManagerExt.Instance.PlaySFX_2D(FabricManagerExt.SoundEvent.pc_tz_meditate);
+		if( GameBoardManager.Instance.GetGameMode == GameMode.Moves)
+        {
+			CardManager.Instance.ShowTextEffect(LocalizationManager.Instance.GetString("id_InGame_Meditate"));
+		}
+        else
+        {
+			CardManager.Instance.ShowTextEffect(LocalizationManager.Instance.GetString("id_InGame_MeditateTime"));
+		}
+	}
+}

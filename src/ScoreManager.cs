@@ -1,0 +1,3 @@
+public class ScoreManager {
+	private int								m_CurrentReactionLevel = 0;
+}
