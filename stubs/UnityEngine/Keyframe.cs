@@ -1,0 +1,9 @@
+// Stand-in for Unity's Keyframe (UnityEngine): one key of an AnimationCurve.
+namespace UnityEngine
+{
+	public struct Keyframe
+	{
+		public float time, value, inTangent, outTangent;
+		public Keyframe(float i_Time, float i_Value) { time = i_Time; value = i_Value; inTangent = outTangent = 0f; }
+	}
+}
