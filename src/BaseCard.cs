@@ -1,4 +1,3 @@
-using WellFired.InputManager;
 using Fabric;
 using UnityEngine;
 
@@ -42,7 +41,7 @@ public class BaseCard : MonoBehaviour
     public virtual void OnClick()
     {       
         m_ProgressBar.SetColor(new Color(1,1,1));
-        if (GameBoardManager.Instance.CurrentState == GameBoardManager.State.InGame)
+        if (GameBoardManager.Instance.CurrentState == GameBoardManager.States.GridInput)
         {
             if(!m_CardIsActivated) 
             {

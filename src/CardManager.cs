@@ -1,5 +1,4 @@
 using System;
-using WellFired.InputManager;
 using Fabric;
 using System.Collections.Generic;
 using UnityEngine;

@@ -36,7 +36,7 @@ public class GridFaller : State
 		this.m_GameBoard.OnTileMoveDone -= new Action<int>(this.OnTileFallDone);
 		foreach (GridInfo current in this.m_GameBoard.CurrentLevelInfo.m_GridInfos)
 		{
-			if (current.m_CurrentTile != null && current.m_CurrentTile.m_Power != TileInfo.TilePower.None)
+			if (current.m_CurrentTile != null && current.m_CurrentTile.m_Power != TileBoost.TilePower.None)
 			{
 				current.m_Locked = false;
 			}

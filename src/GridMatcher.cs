@@ -280,7 +280,7 @@ public class GridMatcher : State {
 					object SupInfo = null;
 					switch(power) {
 					case TileBoost.TilePower.DeletionChip:
-						if( GameBoardManager.Instance.m_SwipeDir == GameBoardManager.SwipeDirection.Horizontal )
+						if( GameBoardManager.Instance.m_SwipeDir == GameBoardManager.SwipeDir.Horizontal )
 							ClearRow(val_current_tile);
 						else
 							ClearColumn(val_current_tile);
@@ -438,7 +438,7 @@ public class GridMatcher : State {
 			object SupInfo = null;
 			switch(power) {
 			case TileBoost.TilePower.DeletionChip:
-				if( GameBoardManager.Instance.m_SwipeDir == GameBoardManager.SwipeDirection.Horizontal )
+				if( GameBoardManager.Instance.m_SwipeDir == GameBoardManager.SwipeDir.Horizontal )
 					ClearRow(ctile);
 				else
 					ClearColumn(ctile);
@@ -473,7 +473,7 @@ public class GridMatcher : State {
 			object SupInfo = null;
 			switch(power) {
 			case TileBoost.TilePower.DeletionChip:
-				if( GameBoardManager.Instance.m_SwipeDir == GameBoardManager.SwipeDirection.Horizontal )
+				if( GameBoardManager.Instance.m_SwipeDir == GameBoardManager.SwipeDir.Horizontal )
 					ClearRow(ctile);
 				else
 					ClearColumn(ctile);
@@ -593,7 +593,7 @@ public class GridMatcher : State {
 					m_GameBoard.m_PowerToPlay.Add(ctile, new TileBoost(power, SupInfo));
 					break;
 				case TileBoost.TilePower.DeletionChip:
-					if( GameBoardManager.Instance.m_SwipeDir == GameBoardManager.SwipeDirection.Horizontal )
+					if( GameBoardManager.Instance.m_SwipeDir == GameBoardManager.SwipeDir.Horizontal )
 						ClearRow(ctile);
 					else
 						ClearColumn(ctile);

@@ -34,7 +34,7 @@ public class GridWinner : State {
 		//
 		// ACHIEVEMENT CHECK:
 		//
-		if( GameBoardManager.Instance.GetGameMode == BaseLevelConfig.Mode.Forty )
+		if( GameBoardManager.Instance.GetGameMode == GameBoardManager.GameMode.MoveLimit )
 		{
 			if( m_GameBoard.UsedMoves <= 5 )
 			{

@@ -1,4 +1,3 @@
-using WellFired.InputManager;
 using UnityEngine;
 
 public class LevelUp : BaseCard 

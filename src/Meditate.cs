@@ -11,7 +11,7 @@ public class Meditate : BaseCard
 		GameBoardManager.Instance.OneShotActionDone();
 		
 		FabricManagerExt.Instance.PlaySFX_2D(FabricManagerExt.SoundEvent.pc_tz_meditate);
-		if( GameBoardManager.Instance.GetGameMode == GameMode.Moves)
+		if( GameBoardManager.Instance.GetGameMode == GameBoardManager.GameMode.MoveLimit)
         {
 			CardManager.Instance.ShowTextEffect(LocalizationManager.Instance.GetString("id_InGame_Meditate"));
 		}

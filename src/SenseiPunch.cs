@@ -83,7 +83,7 @@ public class SenseiPunch: BaseCard
 	{
 		m_ProgressBar.SetColor(new Color(1.0f,1.0f,1.0f));
 
-		if(GameBoardManager.Instance.CurrentState == GameBoardManager.GameplayState.ReadyForDrag)
+		if(GameBoardManager.Instance.CurrentState == GameBoardManager.States.GridInput)
 		{
 			if(!m_CardIsActivated)
 			{
