@@ -13,7 +13,7 @@ namespace UnityEngine
 			get
 			{
 				if (s_DataPath != null) return s_DataPath;
-				for (DirectoryInfo l_D = new DirectoryInfo(Directory.GetCurrentDirectory()); l_D != null; l_D = l_D.Parent)
+				for (DirectoryInfo l_D = new DirectoryInfo(System.AppContext.BaseDirectory); l_D != null; l_D = l_D.Parent)
 					if (Directory.Exists(Path.Combine(l_D.FullName, "Assets"))) return s_DataPath = Path.Combine(l_D.FullName, "Assets");
 				return Path.Combine(Directory.GetCurrentDirectory(), "Assets");
 			}
