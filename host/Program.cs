@@ -101,12 +101,15 @@ public static class GameHost
 	private static string Tap(string i_Name)
 	{
 		UIButton l_Button = FindButton(i_Name);
-		if (l_Button == null)
+		Collider l_Collider = l_Button != null ? l_Button.collider : FindWorldCollider(i_Name);
+		if (l_Collider == null)
 		{
 			return "no button " + i_Name + "\n" + Render();
 		}
-		Camera l_Camera = CameraFor(l_Button.gameObject);
-		Vector3 l_Point = l_Camera.WorldToScreenPoint(l_Button.collider.bounds.center);
+		// a button at its centre, a world object (e.g. a map node) near its corner, off the buttons it holds
+		Bounds l_Bounds = l_Collider.bounds;
+		Vector3 l_World = l_Button != null ? l_Bounds.center : l_Bounds.center + new Vector3(l_Bounds.extents.x, l_Bounds.extents.y, 0f) * 0.9f;
+		Vector3 l_Point = CameraFor(l_Collider.gameObject).WorldToScreenPoint(l_World);
 		Press(l_Point, l_Point);
 		return Settle(c_QuietCommand);
 	}
@@ -243,13 +246,13 @@ public static class GameHost
 		return i_Name.Replace("(Clone)", string.Empty).Trim();
 	}
 
-	// A live, enabled button by its object name or by the name of one of its parents (e.g. Level01).
+	// A live button (an enabled one first; a disabled one takes the finger and does nothing) by its object name or by the name of one of its parents (e.g. Level01).
 	private static UIButton FindButton(string i_Name)
 	{
 		List<UIButton> l_Found = new List<UIButton>();
 		foreach (UIButton l_Button in UnityEngine.Object.FindObjectsOfType(typeof(UIButton)))
 		{
-			if (!l_Button.gameObject.activeInHierarchy || !l_Button.controlIsEnabled || l_Button.collider == null)
+			if (!l_Button.gameObject.activeInHierarchy || l_Button.collider == null)
 			{
 				continue;
 			}
@@ -262,6 +265,7 @@ public static class GameHost
 				}
 			}
 		}
+		l_Found = l_Found.OrderBy(b => b.controlIsEnabled ? 0 : 1).ToList();
 		// A button of the top popup first, then one a ui camera sees
 		BasePopup l_Top = PopupManager.Instance != null ? PopupManager.Instance.m_CurrentPopup : null;
 		UIButton l_InPopup = l_Top == null ? null : l_Found.FirstOrDefault(b => l_Top.GetComponentsInChildren<UIButton>().Contains(b));
@@ -270,6 +274,23 @@ public static class GameHost
 			return l_InPopup;
 		}
 		return l_Found.FirstOrDefault(b => CameraFor(b.gameObject, false) != null) ?? l_Found.FirstOrDefault();
+	}
+
+	// A live collider that is no button, under an object of that name, or "PARENT/NAME" (e.g. Level01/NodeCollider).
+	private static Collider FindWorldCollider(string i_Name)
+	{
+		string[] l_Path = i_Name.Split('/');
+		foreach (Collider l_Collider in UnityEngine.Object.FindObjectsOfType(typeof(Collider)))
+		{
+			Transform l_T = l_Collider.transform;
+			if (l_Collider.GetComponent<UIButton>() == null && l_T.gameObject.activeInHierarchy && l_T.parent != null
+				&& string.Equals(Clean(l_T.parent.name), l_Path[0], StringComparison.OrdinalIgnoreCase)
+				&& (l_Path.Length == 1 || string.Equals(Clean(l_T.name), l_Path[1], StringComparison.OrdinalIgnoreCase)))
+			{
+				return l_Collider;
+			}
+		}
+		return null;
 	}
 
 	private static Camera CameraFor(GameObject i_Object, bool i_Any = true)
@@ -380,6 +401,12 @@ public static class GameHost
 
 	private static void RenderMap(StringBuilder i_Out, LevelButton[] i_Levels)
 	{
+		Camera l_Camera = MapManager.Instance != null ? MapManager.Instance.m_WorldCamera : null;
+		if (l_Camera != null)
+		{
+			Vector3 l_Pos = l_Camera.transform.position;
+			i_Out.Append(string.Format(System.Globalization.CultureInfo.InvariantCulture, "map camera ({0:0.00}, {1:0.00}) zoom {2:0.00}\n", l_Pos.x, l_Pos.y, l_Camera.orthographicSize));
+		}
 		i_Out.Append("world map (level:stars, # = locked):");
 		for (int i = 0; i < i_Levels.Length; i++)
 		{

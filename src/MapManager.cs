@@ -94,6 +94,7 @@ public class MapManager: MonoBehaviourDravatro
         }
 
         UIManager.instance.AddCamera(m_WorldCamera, (1 << LayerMask.NameToLayer("Hud")), float.PositiveInfinity);
+        UIManager.instance.SetNonUIHitDelegate(OnUserClickNode);
 
         if (levelFocus == 1)
         {
