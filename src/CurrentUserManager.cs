@@ -369,6 +369,7 @@ public class CurrentUserManager : MonoBehaviour {
 		DravatroSerializer<int>.Read(ao_InputStream, ref avatar);	
 		if (avatar != -1) {
 			m_CurrentAvatar = (CardManager.Avatar)avatar;	
+			CardManager.Instance.SelectAvatar(m_CurrentAvatar);
 		}
 	}
 	
