@@ -90,7 +90,9 @@ public static class Prefabs
 		Type l_Type = GameType(i_Name);
 		if (l_Type == null || !typeof(BasePopup).IsAssignableFrom(l_Type))
 		{
-			l_Type = i_Name.StartsWith("StoryPopup") ? typeof(StoryPopup) : i_Name.StartsWith("Tuto") || i_Name.Contains("Help") ? typeof(HelpPopup) : typeof(OneButtonPopup);
+			// AllStars, NoMoreLives, BuySensei: a plain closing popup, not of the generic OneButtonPopup type (PopupManager pushes
+			// their back state as POPUP and would pop ONEBUTTON for that type, leaving POPUP on the back-button stack)
+			l_Type = i_Name.StartsWith("StoryPopup") ? typeof(StoryPopup) : typeof(HelpPopup);
 		}
 		GameObject l_Go = new GameObject(i_Name);
 		BasePopup l_Popup = (BasePopup)l_Go.AddComponent(l_Type);
