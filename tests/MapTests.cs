@@ -98,7 +98,7 @@ public class MapTests
 		Restart(l_Save);
 		GameHost.Execute("tap Button_Ok");
 		GameHost.Execute("tap Button_Avatar");
-		GameHost.Execute("tap Button_Fox");
+		GameHost.Execute("tap Button_Monkey");
 		Assert.Equal(CardManager.Avatar.Fox, CardManager.Instance.SelectedAvatar);
 		GameHost.Execute("tap Button_Lion");
 		Assert.Equal(CardManager.Avatar.Lion, CardManager.Instance.SelectedAvatar);
