@@ -81,6 +81,24 @@ public static class Prefabs
 				l_Panel.SetValue(l_Script, Resources.Load("Panels/Demo_Panel_Simple") as GameObject);
 			}
 		}
+		// The dots demo carries one dot per panel (five)
+		DemosScrollWithDotsScreen l_WithDots = l_Go.GetComponent<DemosScrollWithDotsScreen>();
+		if (l_WithDots != null)
+		{
+			l_WithDots.m_Dots = l_WithDots.m_Dots.Concat(new PackedSprite[] { (PackedSprite)Placeholder(l_WithDots, typeof(PackedSprite), "Dots4"), (PackedSprite)Placeholder(l_WithDots, typeof(PackedSprite), "Dots5") }).ToArray();
+		}
+		// The prefab's buttons (low, under the lists) wired to an X_OnClick the screen holds no m_X field of (Back, Title...)
+		foreach (MethodInfo l_Method in l_Type.GetMethods())
+		{
+			string l_Name = l_Method.Name.Replace("_OnClick", string.Empty);
+			if (l_Method.Name.EndsWith("_OnClick") && l_Type.GetField("m_" + l_Name) == null)
+			{
+				UIButton l_Button = (UIButton)Placeholder(l_Screen, typeof(UIButton), l_Name);
+				l_Button.transform.localPosition -= new Vector3(0f, 3f, 0f);
+				l_Button.scriptWithMethodToInvoke = l_Screen;
+				l_Button.methodToInvoke = l_Method.Name;
+			}
+		}
 		l_Go.SetLayerRecursively(LayerMask.NameToLayer("UI"));
 		return l_Go;
 	}

@@ -360,14 +360,33 @@ public static class GameHost
 	private static void Describe(StringBuilder i_Out, string i_Kind, GameObject i_Root)
 	{
 		i_Out.Append(i_Kind).Append(' ').Append(Clean(i_Root.name)).Append(':');
+		UIScrollList[] l_Lists = i_Root.GetComponentsInChildren<UIScrollList>();
 		foreach (SpriteText l_Text in i_Root.GetComponentsInChildren<SpriteText>())
 		{
-			if (l_Text.gameObject.activeInHierarchy && !string.IsNullOrEmpty(l_Text.Text))
+			if (l_Text.gameObject.activeInHierarchy && !string.IsNullOrEmpty(l_Text.Text) && !l_Lists.Any(l => l.GetComponentsInChildren<SpriteText>().Contains(l_Text)))
 			{
 				i_Out.Append(' ').Append(Clean(l_Text.name)).Append("=\"").Append(l_Text.Text.Replace("\n", " ")).Append('"');
 			}
 		}
-		i_Out.Append('\n').Append("  buttons:");
+		i_Out.Append('\n');
+		// Scroll lists: their items in order, the one in the middle of the view in brackets; the lit/unlit sprites (dots)
+		foreach (UIScrollList l_List in l_Lists)
+		{
+			i_Out.Append("  list ").Append(Clean(l_List.name)).Append(" (").Append(l_List.Count).Append(" items):");
+			foreach (IUIListObject l_Item in l_List.Items)
+			{
+				SpriteText l_Text = l_Item.gameObject.GetComponentInChildren<SpriteText>();
+				string l_Shown = l_Text != null ? l_Text.Text : l_Item.Index.ToString();
+				i_Out.Append(' ').Append(Mathf.Abs(l_Item.gameObject.transform.localPosition.x) < l_List.itemSpacing / 2f ? "[" + l_Shown + "]" : l_Shown);
+			}
+			i_Out.Append('\n');
+		}
+		PackedSprite[] l_Dots = i_Root.GetComponentsInChildren<PackedSprite>().Where(p => p.CurrentAnimName == "ON" || p.CurrentAnimName == "OFF").ToArray();
+		if (l_Dots.Length > 0)
+		{
+			i_Out.Append("  dots: ").Append(string.Join(" ", l_Dots.Select(p => p.CurrentAnimName == "ON" ? "O" : "."))).Append('\n');
+		}
+		i_Out.Append("  buttons:");
 		foreach (UIButton l_Button in i_Root.GetComponentsInChildren<UIButton>())
 		{
 			if (l_Button.gameObject.activeInHierarchy && l_Button.controlIsEnabled)

@@ -9,6 +9,8 @@ public class UIScrollList : MonoBehaviour
 
 	// World distance between two items.
 	public float itemSpacing = 1f;
+	// World size of the area that shows the items (and takes the drags).
+	public Vector2 viewableArea = new Vector2(6f, 3f);
 	private List<IUIListObject> m_Items = new List<IUIListObject>();
 	private ItemSnappedDelegate m_ItemSnapped;
 	private CreateItemDelegate m_CreateItem;
@@ -18,6 +20,15 @@ public class UIScrollList : MonoBehaviour
 	private int m_SnappedIndex = -1;
 
 	public IUIListObject SelectedItem { get; private set; }
+
+	// As EZGUI: a list without a collider gets one over its viewable area, so it can be dragged.
+	void Start()
+	{
+		if (collider == null)
+		{
+			gameObject.AddComponent<BoxCollider>().size = new Vector3(viewableArea.x, viewableArea.y, 0.001f);
+		}
+	}
 
 	public int Count
 	{
