@@ -51,7 +51,7 @@ public static class Prefabs
 		Player.RegisterPrefab("Gameboard/Hider", () => Grid("Hider"));
 		Player.RegisterPrefab("Gameboard/TopHider", () => Filled("TopHider", typeof(StyleSheet)));
 		Player.RegisterPrefab("Gameboard/Tile", Tile);
-		Player.RegisterPrefab("Gameboard/Firefly", () => Filled("Firefly", typeof(PackedSprite), typeof(StyleSheet), typeof(FireFly)));
+		Player.RegisterPrefab("Gameboard/Firefly", Firefly);
 		Player.RegisterPrefab("WorldMap/LevelButton", LevelButton);
 		Player.RegisterPrefab("Panels/Demo_Panel_Simple", () => Filled("Demo_Panel_Simple", typeof(Demo_Panel_Simple)));
 		foreach (string l_Name in FXNames())
@@ -154,6 +154,17 @@ public static class Prefabs
 		return l_Go;
 	}
 
+	// The firefly sprite sized to the tile by its Resizer
+	private static GameObject Firefly()
+	{
+		GameObject l_Go = Filled("Firefly", typeof(PackedSprite), typeof(StyleSheet), typeof(FireFly));
+		Resizer l_Resizer = l_Go.AddComponent<Resizer>();
+		l_Resizer.m_StyleSheet = l_Go.GetComponent<StyleSheet>();
+		l_Resizer.m_PackedSprite = l_Go.GetComponent<PackedSprite>();
+		l_Resizer.m_Percent = 0.8f;
+		return l_Go;
+	}
+
 	private static GameObject LevelButton()
 	{
 		GameObject l_Go = Filled("LevelButton", typeof(StyleSheet), typeof(LevelButton));
@@ -169,7 +180,7 @@ public static class Prefabs
 	private static GameObject FX(string i_Name)
 	{
 		Type l_Type = i_Name.StartsWith("FXMatchScore") || i_Name.StartsWith("FXTileScore") ? typeof(FXScore) : i_Name.StartsWith("FXTileDestroyed") ? typeof(FXMatch) : null;
-		GameObject l_Go = l_Type != null ? Filled(i_Name, typeof(StyleSheet), typeof(Animation), l_Type) : Filled(i_Name, typeof(StyleSheet), typeof(Animation));
+		GameObject l_Go = l_Type != null ? Filled(i_Name, typeof(StyleSheet), typeof(Animation), l_Type) : Filled(i_Name, typeof(StyleSheet), typeof(Animation), typeof(ParticleEmitter), typeof(EmitterDelay));
 		return l_Go;
 	}
 
@@ -273,6 +284,12 @@ public static class Prefabs
 			{
 				l_Child.transform.localPosition = new Vector3(0f, -0.6f * i_Owner.GetComponentsInChildren<UIButton>().Length, 0f);
 				l_Child.AddComponent<BoxCollider>().size = new Vector3(1f, 0.5f, 1f);
+				// its label takes the pressed, released and disabled colours
+				l_Child.AddComponent<SpriteText>().Text = string.Empty;
+				ColorBtnText l_Colors = l_Child.AddComponent<ColorBtnText>();
+				l_Colors.m_On = Color.yellow;
+				l_Colors.m_Off = Color.white;
+				l_Colors.m_Disabled = Color.gray;
 			}
 			Component l_Component = l_Child.AddComponent(l_Make);
 			SpriteText l_Text = l_Component as SpriteText;

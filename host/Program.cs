@@ -369,7 +369,7 @@ public static class GameHost
 			}
 		}
 		i_Out.Append('\n');
-		// Scroll lists: their items in order, the one in the middle of the view in brackets; the lit/unlit sprites (dots)
+		// Scroll lists: their items in order, the one in the middle of the view in brackets; the sprites lit ON or OFF (dots, stars)
 		foreach (UIScrollList l_List in l_Lists)
 		{
 			i_Out.Append("  list ").Append(Clean(l_List.name)).Append(" (").Append(l_List.Count).Append(" items):");
@@ -384,7 +384,7 @@ public static class GameHost
 		PackedSprite[] l_Dots = i_Root.GetComponentsInChildren<PackedSprite>().Where(p => p.CurrentAnimName == "ON" || p.CurrentAnimName == "OFF").ToArray();
 		if (l_Dots.Length > 0)
 		{
-			i_Out.Append("  dots: ").Append(string.Join(" ", l_Dots.Select(p => p.CurrentAnimName == "ON" ? "O" : "."))).Append('\n');
+			i_Out.Append("  lit: ").Append(string.Join(" ", l_Dots.Select(p => p.CurrentAnimName == "ON" ? "O" : "."))).Append('\n');
 		}
 		i_Out.Append("  buttons:");
 		foreach (UIButton l_Button in i_Root.GetComponentsInChildren<UIButton>())
