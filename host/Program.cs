@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using UnityEngine;
 
@@ -339,6 +340,10 @@ public static class GameHost
 		{
 			RenderMap(l_Out, l_Levels);
 		}
+		if (LivesManager.Instance != null)
+		{
+			RenderLives(l_Out, LivesManager.Instance);
+		}
 		if (GameBoardManager.Instance != null && GameBoardManager.Instance.CurrentLevelInfo != null)
 		{
 			RenderBoard(l_Out, GameBoardManager.Instance);
@@ -391,6 +396,18 @@ public static class GameHost
 			int l_Stars = l_Level.m_Stars.Count(s => s.CurrentAnimName == "ON");
 			bool l_Locked = !l_Level.m_LevelBtn.controlIsEnabled;
 			i_Out.Append(' ').Append(l_Level.m_LevelNum.ToString("00")).Append(':').Append(l_Locked ? "#" : new string('*', l_Stars).PadRight(3, '.'));
+		}
+		i_Out.Append('\n');
+	}
+
+	// The lives count and, while the regain timer runs, the time to the next life (LivesManager shows no count of its own).
+	private static void RenderLives(StringBuilder i_Out, LivesManager i_Lives)
+	{
+		BindingFlags l_Flags = BindingFlags.Instance | BindingFlags.NonPublic;
+		i_Out.Append("lives ").Append(typeof(LivesManager).GetField("m_CurrentNumberOfLives", l_Flags).GetValue(i_Lives));
+		if ((bool)typeof(LivesManager).GetField("m_TimerInProgress", l_Flags).GetValue(i_Lives))
+		{
+			i_Out.Append(" | next life in ").Append(i_Lives.GetLivesDeltaTime());
 		}
 		i_Out.Append('\n');
 	}

@@ -32,6 +32,7 @@ public class LivesManager : BaseManager
 	private void Start () {
 		m_TimerInProgress = false;
 		m_CurrentNumberOfLives = m_MaxNumberOfLives;
+		Register();
 	}
 	
 	// Update is called once per frame
@@ -105,7 +106,7 @@ public class LivesManager : BaseManager
 	
 		int numberOfHeartsGained = (int) Mathf.Floor((float)elapsedTime.TotalMinutes/m_TimeBetweenLives);
 		m_CurrentNumberOfLives+=numberOfHeartsGained;
-		if (m_CurrentNumberOfLives > m_MaxNumberOfLives) {
+		if (m_CurrentNumberOfLives >= m_MaxNumberOfLives) {
 			m_CurrentNumberOfLives = m_MaxNumberOfLives;
 		}
 		else {
