@@ -396,15 +396,15 @@ public class CurrentUserManager : MonoBehaviour {
 				upperLevelBound = 20;
 				break;
 			case CurrentUserManager.Leaderboards.City:
-				lowerLevelBound = 20;
+				lowerLevelBound = 21;
 				upperLevelBound = 40;
 				break;
 			case CurrentUserManager.Leaderboards.Doom:
-				lowerLevelBound = 40;
+				lowerLevelBound = 41;
 				upperLevelBound = 60;
 				break;
 			case CurrentUserManager.Leaderboards.Final:
-				lowerLevelBound = 60;
+				lowerLevelBound = 61;
 				upperLevelBound = 65;
 				break;
 			case CurrentUserManager.Leaderboards.Total:
