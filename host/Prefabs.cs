@@ -164,6 +164,7 @@ public static class Prefabs
 		l_Resizer.m_StyleSheet = l_Go.GetComponent<StyleSheet>();
 		l_Resizer.m_PackedSprite = l_Go.GetComponent<PackedSprite>();
 		l_Resizer.m_Percent = 0.8f;
+		l_Go.GetComponent<FireFly>().m_FXFirefly_Legs.AddComponent<PackedSprite>();
 		return l_Go;
 	}
 
