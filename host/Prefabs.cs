@@ -51,7 +51,7 @@ public static class Prefabs
 		Player.RegisterPrefab("Gameboard/Hider", () => Grid("Hider"));
 		Player.RegisterPrefab("Gameboard/TopHider", () => Filled("TopHider", typeof(StyleSheet)));
 		Player.RegisterPrefab("Gameboard/Tile", Tile);
-		Player.RegisterPrefab("Gameboard/Firefly", () => Filled("Firefly", typeof(PackedSprite), typeof(StyleSheet), typeof(FireFly)));
+		Player.RegisterPrefab("Gameboard/Firefly", Firefly);
 		Player.RegisterPrefab("WorldMap/LevelButton", LevelButton);
 		Player.RegisterPrefab("Panels/Demo_Panel_Simple", () => Filled("Demo_Panel_Simple", typeof(Demo_Panel_Simple)));
 		foreach (string l_Name in FXNames())
@@ -133,6 +133,13 @@ public static class Prefabs
 		l_Tile.m_DestroyedValue = 0.25f;
 		l_Go.GetComponent<BoxCollider>().size = new Vector3(0.6f, 0.6f, 1f);
 		l_Go.SetLayerRecursively(LayerMask.NameToLayer("Tile"));
+		return l_Go;
+	}
+
+	private static GameObject Firefly()
+	{
+		GameObject l_Go = Filled("Firefly", typeof(PackedSprite), typeof(StyleSheet), typeof(FireFly));
+		l_Go.GetComponent<FireFly>().m_FXFirefly_Legs.AddComponent<PackedSprite>();
 		return l_Go;
 	}
 

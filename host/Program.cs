@@ -224,7 +224,7 @@ public static class GameHost
 		}
 		GameBoardManager l_Board = GameBoardManager.Instance;
 		bool l_Popup = PopupManager.Instance != null && PopupManager.Instance.m_CurrentPopup != null;
-		if (l_Board != null && !l_Popup && (l_Board.CurrentLevelInfo == null || l_Board.CurrentState != GameBoardManager.States.GridInput))
+		if (l_Board != null && !l_Popup && (l_Board.CurrentLevelInfo == null || l_Board.CurrentState != GameBoardManager.States.GridInput || l_Board.m_MatchingPieces.Count > 0))
 		{
 			return false;
 		}
