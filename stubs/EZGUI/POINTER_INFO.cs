@@ -9,8 +9,6 @@ public struct POINTER_INFO
 		PRESS,
 		RELEASE,
 		TAP,
-		MOVE,
-		MOVE_OFF,
 		RELEASE_OFF,
 		DRAG
 	}

@@ -1,5 +1,4 @@
 // Stand-in for EZGUI's PackedSprite (UI library): a sprite with named animations; it keeps the animation played.
-using System;
 using UnityEngine;
 
 public class PackedSprite : MonoBehaviour
@@ -11,19 +10,16 @@ public class PackedSprite : MonoBehaviour
 
 	// Stand-in only: what the sprite shows, for the host's text rendering.
 	public string CurrentAnimName { get; private set; }
-	public int CurrentAnimIndex { get; private set; }
 	public bool IsAnimating { get; private set; }
 
 	public void PlayAnim(string i_Name)
 	{
 		CurrentAnimName = i_Name;
-		CurrentAnimIndex = Array.IndexOf(animations, i_Name);
 		IsAnimating = true;
 	}
 
 	public void PlayAnim(int i_Index)
 	{
-		CurrentAnimIndex = i_Index;
 		CurrentAnimName = i_Index >= 0 && i_Index < animations.Length ? animations[i_Index] : i_Index.ToString();
 		IsAnimating = true;
 	}

@@ -7,7 +7,6 @@ public class UIButton : MonoBehaviour
 	public enum CONTROL_STATE
 	{
 		NORMAL,
-		OVER,
 		ACTIVE,
 		DISABLED
 	}
@@ -16,11 +15,6 @@ public class UIButton : MonoBehaviour
 	public string methodToInvoke = string.Empty;
 	[SerializeField]
 	private CONTROL_STATE m_State = CONTROL_STATE.NORMAL;
-
-	public CONTROL_STATE controlState
-	{
-		get { return m_State; }
-	}
 
 	public bool controlIsEnabled
 	{

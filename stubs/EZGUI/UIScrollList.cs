@@ -19,7 +19,6 @@ public class UIScrollList : MonoBehaviour
 	private float m_ScrollPos;
 	private int m_SnappedIndex = -1;
 
-	public IUIListObject SelectedItem { get; private set; }
 
 	// As EZGUI: a list without a collider gets one over its viewable area, so it can be dragged.
 	void Start()
@@ -72,7 +71,6 @@ public class UIScrollList : MonoBehaviour
 
 	public void SetSelectedItem(int i_Index)
 	{
-		SelectedItem = GetItem(i_Index);
 	}
 
 	public void ScrollToItem(int i_Index, float i_ScrollTime)

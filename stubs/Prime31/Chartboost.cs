@@ -6,13 +6,11 @@ public static class Chartboost
 {
 	private static readonly HashSet<string> s_Cached = new HashSet<string>();
 
-	// Stand-in only: whether init was called and how many interstitials were shown.
-	public static bool Initialized { get; private set; }
+	// Stand-in only: how many interstitials were shown.
 	public static int ShownCount { get; private set; }
 
 	public static void init(string i_AndroidAppId, string i_AndroidAppSignature, string i_IosAppId, string i_IosAppSignature, bool i_ShouldRequestInterstitialsInFirstSession)
 	{
-		Initialized = true;
 	}
 
 	public static void cacheInterstitial(string i_Location)

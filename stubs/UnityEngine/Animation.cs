@@ -8,7 +8,6 @@ namespace UnityEngine
 	{
 		public AnimationClip clip;
 		public WrapMode wrapMode;
-		List<AnimationClip> m_Clips = new List<AnimationClip>();
 		[NonSerialized] Dictionary<string, AnimationState> m_States = new Dictionary<string, AnimationState>();
 		[NonSerialized] AnimationState m_Current;
 
@@ -19,18 +18,11 @@ namespace UnityEngine
 				AnimationState l_S;
 				if (!m_States.TryGetValue(i_Name, out l_S))
 				{
-					AnimationClip l_Clip = m_Clips.Find(l_C => l_C.name == i_Name) ?? (clip != null && clip.name == i_Name ? clip : new AnimationClip { name = i_Name });
+					AnimationClip l_Clip = clip != null && clip.name == i_Name ? clip : new AnimationClip { name = i_Name };
 					m_States[i_Name] = l_S = new AnimationState(i_Name, l_Clip, l_Clip.wrapMode != WrapMode.Default ? l_Clip.wrapMode : wrapMode);
 				}
 				return l_S;
 			}
-		}
-		public void AddClip(AnimationClip i_Clip, string i_Name)
-		{
-			AnimationClip l_Named = (AnimationClip)i_Clip.CloneAsset();
-			l_Named.name = i_Name;
-			m_Clips.Add(l_Named);
-			m_States.Remove(i_Name);
 		}
 		public AnimationClip GetClip(string i_Name) { return this[i_Name].clip; }
 
@@ -42,7 +34,6 @@ namespace UnityEngine
 			return true;
 		}
 		public void Stop() { m_Current = null; }
-		public void Stop(string i_Name) { if (m_Current != null && m_Current.name == i_Name) m_Current = null; }
 		public bool isPlaying { get { return m_Current != null && m_Current.Running; } }
 		public bool IsPlaying(string i_Name) { return isPlaying && m_Current.name == i_Name; }
 	}

@@ -9,8 +9,6 @@ namespace UnityEngine
 		public Keyframe[] keys;
 		public AnimationCurve() : this(new Keyframe[0]) { }
 		public AnimationCurve(params Keyframe[] i_Keys) { keys = i_Keys ?? new Keyframe[0]; }
-		public int length { get { return keys.Length; } }
-		public Keyframe this[int i_Index] { get { return keys[i_Index]; } }
 
 		public float Evaluate(float i_Time)
 		{
@@ -24,6 +22,5 @@ namespace UnityEngine
 				}
 			return keys[keys.Length - 1].value;
 		}
-		public static AnimationCurve Linear(float i_T0, float i_V0, float i_T1, float i_V1) { return new AnimationCurve(new Keyframe(i_T0, i_V0), new Keyframe(i_T1, i_V1)); }
 	}
 }

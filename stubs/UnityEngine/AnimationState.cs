@@ -12,7 +12,6 @@ namespace UnityEngine
 		public float speed { get; set; } = 1f;
 		public float length { get { return clip.length; } }
 		public float time { get { return (Time.time - m_Start) * speed; } set { m_Start = Time.time - (speed != 0f ? value / speed : 0f); } }
-		public float normalizedTime { get { return length > 0f ? time / length : 1f; } set { time = value * length; } }
 		internal bool Running { get { return wrapMode == WrapMode.Loop || wrapMode == WrapMode.PingPong || wrapMode == WrapMode.ClampForever || time < length; } }
 	}
 }

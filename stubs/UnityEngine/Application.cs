@@ -28,7 +28,6 @@ namespace UnityEngine
 		public static int loadedLevel { get; internal set; } = -1;
 		public static int targetFrameRate { get; set; } = -1;
 
-		public static void LoadLevel(string i_Name) { Player.QueueLoad(i_Name, null); }
 		public static AsyncOperation LoadLevelAsync(string i_Name)
 		{
 			AsyncOperation l_Op = new AsyncOperation();

@@ -7,10 +7,9 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public bool orthographic = true;
-		public float orthographicSize = 5f, fieldOfView = 60f, nearClipPlane = 0.3f, farClipPlane = 1000f, depth;
+		public float orthographicSize = 5f, fieldOfView = 60f, farClipPlane = 1000f, depth;
 		public int cullingMask = -1;
 
-		public float aspect { get { return Screen.width / (float)Screen.height; } }
 		public static Camera main
 		{
 			get

@@ -11,18 +11,11 @@ namespace UnityEngine
 
 		public static Color white { get { return new Color(1f, 1f, 1f); } }
 		public static Color black { get { return new Color(0f, 0f, 0f); } }
-		public static Color red { get { return new Color(1f, 0f, 0f); } }
 		public static Color green { get { return new Color(0f, 1f, 0f); } }
-		public static Color blue { get { return new Color(0f, 0f, 1f); } }
 		public static Color yellow { get { return new Color(1f, 0.921568632f, 0.0156862754f); } }
 		public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f); } }
-		public static Color clear { get { return new Color(0f, 0f, 0f, 0f); } }
 
-		public static Color Lerp(Color i_A, Color i_B, float i_T) { i_T = Mathf.Clamp01(i_T); return i_A + (i_B - i_A) * i_T; }
-		public static Color operator +(Color i_A, Color i_B) { return new Color(i_A.r + i_B.r, i_A.g + i_B.g, i_A.b + i_B.b, i_A.a + i_B.a); }
 		public static Color operator -(Color i_A, Color i_B) { return new Color(i_A.r - i_B.r, i_A.g - i_B.g, i_A.b - i_B.b, i_A.a - i_B.a); }
-		public static Color operator *(Color i_A, float i_D) { return new Color(i_A.r * i_D, i_A.g * i_D, i_A.b * i_D, i_A.a * i_D); }
-		public static Color operator *(Color i_A, Color i_B) { return new Color(i_A.r * i_B.r, i_A.g * i_B.g, i_A.b * i_B.b, i_A.a * i_B.a); }
 		public static bool operator ==(Color i_A, Color i_B) { Color l_D = i_A - i_B; return l_D.r * l_D.r + l_D.g * l_D.g + l_D.b * l_D.b + l_D.a * l_D.a < 9.99999944E-11f; }
 		public static bool operator !=(Color i_A, Color i_B) { return !(i_A == i_B); }
 		public static implicit operator Color(Color32 i_C) { return new Color(i_C.r / 255f, i_C.g / 255f, i_C.b / 255f, i_C.a / 255f); }

@@ -16,22 +16,10 @@ namespace UnityEngine
 
 		public T GetComponent<T>() where T : Component { return m_GameObject.GetComponent<T>(); }
 		public Component GetComponent(Type i_Type) { return m_GameObject.GetComponent(i_Type); }
-		public Component GetComponent(string i_Type) { return m_GameObject.GetComponent(i_Type); }
-		public T[] GetComponents<T>() where T : Component { return m_GameObject.GetComponents<T>(); }
-		public Component[] GetComponents(Type i_Type) { return m_GameObject.GetComponents(i_Type); }
 		public T GetComponentInChildren<T>() where T : Component { return m_GameObject.GetComponentInChildren<T>(); }
-		public Component GetComponentInChildren(Type i_Type) { return m_GameObject.GetComponentInChildren(i_Type); }
 		public T[] GetComponentsInChildren<T>(bool i_IncludeInactive = false) where T : Component { return m_GameObject.GetComponentsInChildren<T>(i_IncludeInactive); }
-		public Component[] GetComponentsInChildren(Type i_Type, bool i_IncludeInactive = false) { return m_GameObject.GetComponentsInChildren(i_Type, i_IncludeInactive); }
-
-		public void SendMessage(string i_Method) { m_GameObject.SendMessage(i_Method); }
-		public void SendMessage(string i_Method, object i_Value) { m_GameObject.SendMessage(i_Method, i_Value); }
-		public void SendMessage(string i_Method, SendMessageOptions i_Options) { m_GameObject.SendMessage(i_Method, i_Options); }
-		public void SendMessage(string i_Method, object i_Value, SendMessageOptions i_Options) { m_GameObject.SendMessage(i_Method, i_Value, i_Options); }
 
 		public Renderer renderer { get { return m_GameObject.renderer; } }
-		public Animation animation { get { return m_GameObject.animation; } }
-		public Camera camera { get { return m_GameObject.camera; } }
 		public Collider collider { get { return m_GameObject.collider; } }
 	}
 }

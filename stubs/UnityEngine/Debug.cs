@@ -6,11 +6,8 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object i_Message) { Console.Error.WriteLine(i_Message); }
-		public static void Log(object i_Message, Object i_Context) { Log(i_Message); }
 		public static void LogWarning(object i_Message) { Console.Error.WriteLine("Warning: " + i_Message); }
-		public static void LogWarning(object i_Message, Object i_Context) { LogWarning(i_Message); }
 		public static void LogError(object i_Message) { Console.Error.WriteLine("Error: " + i_Message); }
-		public static void LogError(object i_Message, Object i_Context) { LogError(i_Message); }
 		public static void LogException(Exception i_Exception) { Console.Error.WriteLine("Exception: " + i_Exception); }
 	}
 }

@@ -40,8 +40,7 @@ namespace UnityEngine
 		public Component AddComponent(Type i_Type)
 		{
 			foreach (RequireComponent l_R in i_Type.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (Type l_T in new[] { l_R.m_Type0, l_R.m_Type1, l_R.m_Type2 })
-					if (l_T != null && GetComponent(l_T) == null) AddComponent(l_T);
+				if (l_R.m_Type0 != null && GetComponent(l_R.m_Type0) == null) AddComponent(l_R.m_Type0);
 			Component l_C = Player.Create(i_Type, this);
 			m_Components.Add(l_C);
 			if (!m_Asset && !Player.s_Loading) Player.RefreshComponent(l_C, activeInHierarchy);
@@ -85,7 +84,6 @@ namespace UnityEngine
 		}
 
 		public void SendMessage(string i_Method) { SendMessage(i_Method, null, false, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string i_Method, object i_Value) { SendMessage(i_Method, i_Value, true, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string i_Method, SendMessageOptions i_Options) { SendMessage(i_Method, null, false, i_Options); }
 		public void SendMessage(string i_Method, object i_Value, SendMessageOptions i_Options) { SendMessage(i_Method, i_Value, true, i_Options); }
 		void SendMessage(string i_Method, object i_Value, bool i_HasValue, SendMessageOptions i_Options)
@@ -110,19 +108,10 @@ namespace UnityEngine
 			}
 			return null;
 		}
-		public static GameObject[] FindGameObjectsWithTag(string i_Tag)
-		{
-			List<GameObject> l_Found = new List<GameObject>();
-			foreach (GameObject l_Go in Player.LiveObjects()) if (l_Go.activeInHierarchy && l_Go.tag == i_Tag) l_Found.Add(l_Go);
-			return l_Found.ToArray();
-		}
-		public static GameObject FindWithTag(string i_Tag) { GameObject[] l_All = FindGameObjectsWithTag(i_Tag); return l_All.Length > 0 ? l_All[0] : null; }
-		public static GameObject FindGameObjectWithTag(string i_Tag) { return FindWithTag(i_Tag); }
 
 		// Unity 4 shortcut properties
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Animation animation { get { return GetComponent<Animation>(); } }
-		public Camera camera { get { return GetComponent<Camera>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
 	}
 }

@@ -5,7 +5,7 @@ namespace UnityEngine
 {
 	public static class Input
 	{
-		static HashSet<KeyCode> s_Held = new HashSet<KeyCode>(), s_Prev = new HashSet<KeyCode>(), s_Down = new HashSet<KeyCode>(), s_Up = new HashSet<KeyCode>();
+		static HashSet<KeyCode> s_Held = new HashSet<KeyCode>(), s_Prev = new HashSet<KeyCode>(), s_Up = new HashSet<KeyCode>();
 		static HashSet<KeyCode> s_Pulse = new HashSet<KeyCode>(), s_PulseDone = new HashSet<KeyCode>();
 		static Touch[] s_Touches = new Touch[0];
 		static bool s_Mouse, s_MousePrev, s_MouseDown, s_MouseUp;
@@ -18,7 +18,6 @@ namespace UnityEngine
 		public static Touch[] touches { get { return (Touch[])s_Touches.Clone(); } }
 		public static Touch GetTouch(int i_Index) { return s_Touches[i_Index]; }
 		public static bool GetKey(KeyCode i_Key) { return s_Held.Contains(i_Key); }
-		public static bool GetKeyDown(KeyCode i_Key) { return s_Down.Contains(i_Key); }
 		public static bool GetKeyUp(KeyCode i_Key) { return s_Up.Contains(i_Key); }
 
 		#region Host API (stand-in only)
@@ -28,9 +27,6 @@ namespace UnityEngine
 			s_Touches = i_Touches ?? new Touch[0];
 			if (s_Touches.Length > 0) mousePosition = s_Touches[0].position;
 		}
-		public static void SetMouse(Vector3 i_Position, bool i_Down) { mousePosition = i_Position; s_Mouse = i_Down; }
-		// the keys held from the next frame on
-		public static void SetKeys(params KeyCode[] i_Keys) { s_Held = new HashSet<KeyCode>(i_Keys); }
 		// held for the next frame only (down that frame, up the frame after)
 		public static void PressKey(KeyCode i_Key) { s_Held.Add(i_Key); s_Pulse.Add(i_Key); }
 		#endregion
@@ -40,8 +36,6 @@ namespace UnityEngine
 			foreach (KeyCode l_K in s_PulseDone) s_Held.Remove(l_K);
 			s_PulseDone = s_Pulse;
 			s_Pulse = new HashSet<KeyCode>();
-			s_Down = new HashSet<KeyCode>(s_Held);
-			s_Down.ExceptWith(s_Prev);
 			s_Up = new HashSet<KeyCode>(s_Prev);
 			s_Up.ExceptWith(s_Held);
 			s_Prev = new HashSet<KeyCode>(s_Held);
@@ -51,7 +45,7 @@ namespace UnityEngine
 		}
 		internal static void Reset()
 		{
-			s_Held.Clear(); s_Prev.Clear(); s_Down.Clear(); s_Up.Clear(); s_Pulse.Clear(); s_PulseDone.Clear();
+			s_Held.Clear(); s_Prev.Clear(); s_Up.Clear(); s_Pulse.Clear(); s_PulseDone.Clear();
 			s_Touches = new Touch[0];
 			s_Mouse = s_MousePrev = s_MouseDown = s_MouseUp = false;
 			mousePosition = Vector3.zero;

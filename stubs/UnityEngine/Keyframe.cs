@@ -3,7 +3,7 @@ namespace UnityEngine
 {
 	public struct Keyframe
 	{
-		public float time, value, inTangent, outTangent;
-		public Keyframe(float i_Time, float i_Value) { time = i_Time; value = i_Value; inTangent = outTangent = 0f; }
+		public float time, value;
+		public Keyframe(float i_Time, float i_Value) { time = i_Time; value = i_Value; }
 	}
 }

@@ -21,7 +21,6 @@ namespace UnityEngine
 			s_Names.Add(i_Name);
 			return s_Names.Count - 1;
 		}
-		public static string LayerToName(int i_Layer) { return i_Layer >= 0 && i_Layer < s_Names.Count ? s_Names[i_Layer] ?? "" : ""; }
 
 		internal static void Reset() { s_Names.Clear(); s_Names.AddRange(s_BuiltIn); }
 	}

@@ -21,12 +21,7 @@ namespace UnityEngine
 		public void StopCoroutine(string i_Method) { Player.StopCoroutines(this, i_Method); }
 		public void StopAllCoroutines() { Player.StopCoroutines(this, null); }
 
-		public void Invoke(string i_Method, float i_Time) { Player.AddInvoke(this, i_Method, i_Time, 0f); }
-		public void InvokeRepeating(string i_Method, float i_Time, float i_Repeat) { Player.AddInvoke(this, i_Method, i_Time, i_Repeat); }
-		public void CancelInvoke() { Player.CancelInvoke(this, null); }
+		public void Invoke(string i_Method, float i_Time) { Player.AddInvoke(this, i_Method, i_Time); }
 		public void CancelInvoke(string i_Method) { Player.CancelInvoke(this, i_Method); }
-		public bool IsInvoking(string i_Method) { return Player.IsInvoking(this, i_Method); }
-
-		public static void print(object i_Message) { Debug.Log(i_Message); }
 	}
 }

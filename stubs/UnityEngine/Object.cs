@@ -12,7 +12,6 @@ namespace UnityEngine
 		readonly int m_Id = ++s_NextId;
 
 		public virtual string name { get { return m_Name; } set { m_Name = value; } }
-		public int GetInstanceID() { return m_Id; }
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 		public override int GetHashCode() { return m_Id; }
 		public override bool Equals(object i_Other) { return i_Other is Object l_O ? this == l_O : i_Other == null && m_Destroyed; }
@@ -30,8 +29,6 @@ namespace UnityEngine
 		internal virtual Object CloneAsset() { Object l_C = (Object)MemberwiseClone(); l_C.m_Destroyed = false; return l_C; }
 
 		public static Object Instantiate(Object i_Original) { return Cloner.Instantiate(i_Original, null, Quaternion.identity); }
-		public static Object Instantiate(Object i_Original, Vector3 i_Position, Quaternion i_Rotation) { return Cloner.Instantiate(i_Original, i_Position, i_Rotation); }
-		public static T Instantiate<T>(T i_Original) where T : Object { return (T)Instantiate((Object)i_Original); }
 
 		public static void Destroy(Object i_Obj) { Destroy(i_Obj, 0f); }
 		public static void Destroy(Object i_Obj, float i_Delay) { if (!IsNull(i_Obj)) Player.QueueDestroy(i_Obj, i_Delay); }
@@ -54,6 +51,5 @@ namespace UnityEngine
 			return l_Found.ToArray();
 		}
 		public static Object FindObjectOfType(Type i_Type) { Object[] l_All = FindObjectsOfType(i_Type); return l_All.Length > 0 ? l_All[0] : null; }
-		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 	}
 }

@@ -8,7 +8,7 @@ namespace UnityEngine
 {
 	public static class Player
 	{
-		class Invocation { public MonoBehaviour m_Owner; public string m_Method; public float m_Time, m_Repeat; }
+		class Invocation { public MonoBehaviour m_Owner; public string m_Method; public float m_Time; }
 		class Prefab { public Func<GameObject> m_Build; public GameObject m_Asset; }
 
 		internal static readonly List<GameObject> s_Objects = new List<GameObject>();
@@ -238,17 +238,13 @@ namespace UnityEngine
 				if (l_Co.m_Owner == (object)i_Owner && (i_Name == null || l_Co.m_Name == i_Name)) l_Co.m_Done = true;
 		}
 
-		internal static void AddInvoke(MonoBehaviour i_Owner, string i_Method, float i_Time, float i_Repeat)
+		internal static void AddInvoke(MonoBehaviour i_Owner, string i_Method, float i_Time)
 		{
-			s_Invokes.Add(new Invocation { m_Owner = i_Owner, m_Method = i_Method, m_Time = Time.time + i_Time, m_Repeat = i_Repeat });
+			s_Invokes.Add(new Invocation { m_Owner = i_Owner, m_Method = i_Method, m_Time = Time.time + i_Time });
 		}
 		internal static void CancelInvoke(MonoBehaviour i_Owner, string i_Method)
 		{
 			s_Invokes.RemoveAll(l_I => l_I.m_Owner == (object)i_Owner && (i_Method == null || l_I.m_Method == i_Method));
-		}
-		internal static bool IsInvoking(MonoBehaviour i_Owner, string i_Method)
-		{
-			return s_Invokes.Exists(l_I => l_I.m_Owner == (object)i_Owner && l_I.m_Method == i_Method);
 		}
 		static void TickInvokes()
 		{
@@ -257,7 +253,7 @@ namespace UnityEngine
 				if (!s_Invokes.Contains(l_I)) continue;
 				if (l_I.m_Owner.m_Destroyed) { s_Invokes.Remove(l_I); continue; }
 				if (Time.time < l_I.m_Time) continue;
-				if (l_I.m_Repeat > 0f) l_I.m_Time += l_I.m_Repeat; else s_Invokes.Remove(l_I);
+				s_Invokes.Remove(l_I);
 				if (!Send(l_I.m_Owner, l_I.m_Method, null, false)) Debug.LogError("Trying to Invoke method: " + l_I.m_Owner.GetType().Name + "." + l_I.m_Method + " couldn't be called.");
 			}
 		}

@@ -47,13 +47,8 @@ namespace UnityEngine
 
 		public static void SetInt(string i_Key, int i_Value) { Set(i_Key, i_Value); }
 		public static int GetInt(string i_Key, int i_Default = 0) { return Get(i_Key, i_Default); }
-		public static void SetFloat(string i_Key, float i_Value) { Set(i_Key, i_Value); }
 		public static float GetFloat(string i_Key, float i_Default = 0f) { return Get(i_Key, i_Default); }
-		public static void SetString(string i_Key, string i_Value) { Set(i_Key, i_Value); }
 		public static string GetString(string i_Key, string i_Default = "") { return Get(i_Key, i_Default); }
-		public static bool HasKey(string i_Key) { return Values.ContainsKey(i_Key); }
-		public static void DeleteKey(string i_Key) { Values.Remove(i_Key); Save(); }
-		public static void DeleteAll() { Values.Clear(); Save(); }
 		public static void Save()
 		{
 			StringBuilder l_B = new StringBuilder();

@@ -20,18 +20,6 @@ namespace UnityEngine
 		}
 		public static Quaternion Euler(Vector3 i_Euler) { return Euler(i_Euler.x, i_Euler.y, i_Euler.z); }
 
-		public Vector3 eulerAngles
-		{
-			get
-			{
-				float l_X = (float)Math.Asin(Mathf.Clamp(2f * (w * x - y * z), -1f, 1f));
-				float l_Y = (float)Math.Atan2(2f * (w * y + x * z), 1f - 2f * (x * x + y * y));
-				float l_Z = (float)Math.Atan2(2f * (w * z + x * y), 1f - 2f * (x * x + z * z));
-				return new Vector3(Mathf.Repeat(l_X * Mathf.Rad2Deg, 360f), Mathf.Repeat(l_Y * Mathf.Rad2Deg, 360f), Mathf.Repeat(l_Z * Mathf.Rad2Deg, 360f));
-			}
-			set { this = Euler(value); }
-		}
-
 		public static Quaternion Inverse(Quaternion i_Q)
 		{
 			float l_N = i_Q.x * i_Q.x + i_Q.y * i_Q.y + i_Q.z * i_Q.z + i_Q.w * i_Q.w;

@@ -10,7 +10,6 @@ namespace UnityEngine
 		static readonly Dictionary<string, TextAsset> s_Texts = new Dictionary<string, TextAsset>(StringComparer.OrdinalIgnoreCase);
 
 		public static Object Load(string i_Path) { return Load(i_Path, typeof(Object)); }
-		public static T Load<T>(string i_Path) where T : Object { return Load(i_Path, typeof(T)) as T; }
 		public static Object Load(string i_Path, Type i_Type)
 		{
 			GameObject l_Prefab = Player.LoadPrefab(i_Path);

@@ -15,10 +15,7 @@ namespace UnityEngine
 
 		public float sqrMagnitude { get { return x * x + y * y; } }
 		public float magnitude { get { return (float)Math.Sqrt(sqrMagnitude); } }
-		public Vector2 normalized { get { float l_M = magnitude; return l_M > 1E-05f ? this / l_M : zero; } }
 		public static float Distance(Vector2 i_A, Vector2 i_B) { return (i_A - i_B).magnitude; }
-		public static float Dot(Vector2 i_A, Vector2 i_B) { return i_A.x * i_B.x + i_A.y * i_B.y; }
-		public static Vector2 Lerp(Vector2 i_A, Vector2 i_B, float i_T) { i_T = Mathf.Clamp01(i_T); return i_A + (i_B - i_A) * i_T; }
 
 		public static Vector2 operator +(Vector2 i_A, Vector2 i_B) { return new Vector2(i_A.x + i_B.x, i_A.y + i_B.y); }
 		public static Vector2 operator -(Vector2 i_A, Vector2 i_B) { return new Vector2(i_A.x - i_B.x, i_A.y - i_B.y); }

@@ -7,7 +7,6 @@ namespace UnityEngine
 	{
 		public float x, y, z;
 		public Vector3(float i_X, float i_Y, float i_Z) { x = i_X; y = i_Y; z = i_Z; }
-		public Vector3(float i_X, float i_Y) { x = i_X; y = i_Y; z = 0f; }
 
 		public static Vector3 zero { get { return new Vector3(0f, 0f, 0f); } }
 		public static Vector3 one { get { return new Vector3(1f, 1f, 1f); } }
@@ -15,13 +14,11 @@ namespace UnityEngine
 		public static Vector3 down { get { return new Vector3(0f, -1f, 0f); } }
 		public static Vector3 right { get { return new Vector3(1f, 0f, 0f); } }
 		public static Vector3 left { get { return new Vector3(-1f, 0f, 0f); } }
-		public static Vector3 forward { get { return new Vector3(0f, 0f, 1f); } }
 		public static Vector3 back { get { return new Vector3(0f, 0f, -1f); } }
 
 		public float sqrMagnitude { get { return x * x + y * y + z * z; } }
 		public float magnitude { get { return (float)Math.Sqrt(sqrMagnitude); } }
 		public Vector3 normalized { get { return Normalize(this); } }
-		public void Normalize() { this = Normalize(this); }
 		public static Vector3 Normalize(Vector3 i_V) { float l_M = i_V.magnitude; return l_M > 1E-05f ? i_V / l_M : zero; }
 
 		public static float Distance(Vector3 i_A, Vector3 i_B) { return (i_A - i_B).magnitude; }
@@ -33,12 +30,6 @@ namespace UnityEngine
 		}
 		public static Vector3 Lerp(Vector3 i_A, Vector3 i_B, float i_T) { i_T = Mathf.Clamp01(i_T); return i_A + (i_B - i_A) * i_T; }
 		public static Vector3 Scale(Vector3 i_A, Vector3 i_B) { return new Vector3(i_A.x * i_B.x, i_A.y * i_B.y, i_A.z * i_B.z); }
-		public static Vector3 MoveTowards(Vector3 i_Current, Vector3 i_Target, float i_MaxDelta)
-		{
-			Vector3 l_D = i_Target - i_Current;
-			float l_M = l_D.magnitude;
-			return l_M <= i_MaxDelta || l_M == 0f ? i_Target : i_Current + l_D / l_M * i_MaxDelta;
-		}
 
 		public static Vector3 operator +(Vector3 i_A, Vector3 i_B) { return new Vector3(i_A.x + i_B.x, i_A.y + i_B.y, i_A.z + i_B.z); }
 		public static Vector3 operator -(Vector3 i_A, Vector3 i_B) { return new Vector3(i_A.x - i_B.x, i_A.y - i_B.y, i_A.z - i_B.z); }
