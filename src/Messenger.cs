@@ -26,7 +26,18 @@ public static class Messenger
 		Callback l_Listeners;
 		if (s_Listeners.TryGetValue(i_Message, out l_Listeners) && l_Listeners != null)
 		{
-			l_Listeners();
+			// A listener whose object was destroyed (its scene unloaded) is dropped, not called
+			foreach (Callback l_Listener in l_Listeners.GetInvocationList())
+			{
+				if (l_Listener.Target is UnityEngine.Object && (UnityEngine.Object)l_Listener.Target == null)
+				{
+					RemoveListener(i_Message, l_Listener);
+				}
+				else
+				{
+					l_Listener();
+				}
+			}
 		}
 	}
 }

@@ -114,8 +114,11 @@ public class CardTests
 		GameHost.Execute("touch 24");
 		CardManager.Instance.AddEnergyToCards(20);
 		int l_Used = PowerUsed();
+		int[] l_Boosted = Enumerable.Range(0, l_Board.LevelLength).Where(i => l_Board.GetTileBoost(i) != TileBoost.TilePower.None).ToArray();
+		Assert.NotEmpty(l_Boosted);
 		GameHost.Execute("tap QuakeStomp");
-		Assert.Equal(0, Enumerable.Range(0, l_Board.LevelLength).Count(i => l_Board.GetTileBoost(i) != TileBoost.TilePower.None));
+		// the boosted tiles went off (a cascade may make new boosts elsewhere)
+		Assert.All(l_Boosted, i => Assert.Equal(TileBoost.TilePower.None, l_Board.GetTileBoost(i)));
 		Assert.Equal(l_Used + 1, PowerUsed());
 	}
 
