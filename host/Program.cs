@@ -77,7 +77,7 @@ public static class GameHost
 				case "touch": return TouchTile(int.Parse(l_Words[1]));
 				case "wait": RunFrames(float.Parse(l_Words[1], System.Globalization.CultureInfo.InvariantCulture)); return Settle(c_QuietCommand);
 				case "key": return Key(l_Words[1]);
-				case "drag": Drag(new Vector2(Screen.width / 2f, Screen.height / 2f), new Vector2(float.Parse(l_Words[1]), float.Parse(l_Words[2]))); return Settle(c_QuietCommand);
+				case "drag": Drag(new Vector2(Screen.width / 2f, Screen.height / 2f), new Vector2(float.Parse(l_Words[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(l_Words[2], System.Globalization.CultureInfo.InvariantCulture))); return Settle(c_QuietCommand);
 				case "pause": Player.SendApplicationPause(true); return Settle(c_QuietCommand);
 				case "resume": Player.SendApplicationPause(false); return Settle(c_QuietCommand);
 				case "quit": Player.SendApplicationQuit(); m_Quit = true; return "bye\n";

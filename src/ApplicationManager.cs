@@ -94,7 +94,10 @@ public class ApplicationManager : MonoBehaviour
         if (s_Instance == null)
             s_Instance = this;
         else
+        {
             Destroy(gameObject);
+            return;
+        }
         
         m_ApplicationData = ApplicationConfig.ApplicationData.LoadBuildbotConfig();
 
@@ -442,7 +445,9 @@ public class ApplicationManager : MonoBehaviour
         else
         {
             m_ListStaticScreens[i_Screen].m_RequestQty++;
-            if (i_Callback != null)
+            if (m_ListStaticScreens[i_Screen].m_Screen == null)
+                m_ListStaticScreens[i_Screen].m_Callbackreturn += i_Callback;
+            else if (i_Callback != null)
             {
                 i_Callback(m_ListStaticScreens[i_Screen].m_Screen);
             }
@@ -457,7 +462,8 @@ public class ApplicationManager : MonoBehaviour
             l_ScreenDatas.m_RequestQty--;
             if (l_ScreenDatas.m_RequestQty <= 0)
             {
-                Destroy(m_ListStaticScreens[i_Screen].m_Screen.gameObject);
+                if (l_ScreenDatas.m_Screen != null)
+                    Destroy(l_ScreenDatas.m_Screen.gameObject);
                 m_ListStaticScreens.Remove(i_Screen);
             }
         }
@@ -476,6 +482,8 @@ public class ApplicationManager : MonoBehaviour
     void InstantiateStaticScreen(string i_Id, UnityEngine.Object i_Object)
     {
         ApplicationConfig.SCREEN l_ScreenId = (ApplicationConfig.SCREEN)(int.Parse(i_Id));
+        if (!m_ListStaticScreens.ContainsKey(l_ScreenId))
+            return;
         BaseScreen l_NewScreenScript = (Instantiate(i_Object) as GameObject).GetComponent<BaseScreen>();
 
         m_ListStaticScreens[l_ScreenId].m_Screen = l_NewScreenScript;

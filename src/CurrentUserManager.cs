@@ -261,7 +261,8 @@ public class CurrentUserManager : MonoBehaviour {
 	
 	public int GetLevelScore(int i_Level){
 		int returnValue = -1; 
-		m_HighScore.TryGetValue(i_Level, out returnValue);
+		if (!m_HighScore.TryGetValue(i_Level, out returnValue))
+			returnValue = -1;
 		return returnValue;
 	}
 	
@@ -334,6 +335,10 @@ public class CurrentUserManager : MonoBehaviour {
 	public void ResetData () {
 		m_LastPlayedLevel = 0;
 		m_HighScore.Clear();
+		m_HighStars.Clear();
+		m_HighestSuccessedLevel = -1;
+		m_PlayerCodes.Clear();
+		m_CurrentAvatar = CardManager.Avatar.Lion;
 		
 	}
 	
@@ -376,11 +381,11 @@ public class CurrentUserManager : MonoBehaviour {
 	
 	private CurrentUserManager.Leaderboards GetAreaForLevel(int levelIndex)
 	{
-		if(levelIndex < 21)
+		if(levelIndex < 20)
 			return CurrentUserManager.Leaderboards.Volcano;
-		if(levelIndex < 41)
+		if(levelIndex < 40)
 			return CurrentUserManager.Leaderboards.City;
-		if(levelIndex < 61)
+		if(levelIndex < 60)
 			return CurrentUserManager.Leaderboards.Doom;
 		return CurrentUserManager.Leaderboards.Final;
 	}
@@ -394,18 +399,18 @@ public class CurrentUserManager : MonoBehaviour {
 		{
 			case CurrentUserManager.Leaderboards.Volcano:
 				lowerLevelBound = 0;
-				upperLevelBound = 20;
+				upperLevelBound = 19;
 				break;
 			case CurrentUserManager.Leaderboards.City:
-				lowerLevelBound = 21;
-				upperLevelBound = 40;
+				lowerLevelBound = 20;
+				upperLevelBound = 39;
 				break;
 			case CurrentUserManager.Leaderboards.Doom:
-				lowerLevelBound = 41;
-				upperLevelBound = 60;
+				lowerLevelBound = 40;
+				upperLevelBound = 59;
 				break;
 			case CurrentUserManager.Leaderboards.Final:
-				lowerLevelBound = 61;
+				lowerLevelBound = 60;
 				upperLevelBound = 65;
 				break;
 			case CurrentUserManager.Leaderboards.Total:

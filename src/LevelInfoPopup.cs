@@ -33,7 +33,7 @@ public class LevelInfoPopup : BasePopup
 		{
 			m_Stars[i].PlayAnim(i < l_Stars ? "ON" : "OFF");
 		}
-		m_BestScore.Text = CurrentUserManager.Instance.GetLevelScore(i_Level - 1).ToString("N0");
+		m_BestScore.Text = Mathf.Max(0, CurrentUserManager.Instance.GetLevelScore(i_Level - 1)).ToString("N0");
 	}
 
 	public void Button_Play_OnClick()

@@ -26,7 +26,8 @@ public class LevelManager : BaseManager
 	// Unity overriden stuff
 	protected override void OnDestroy () {
 		base.OnDestroy ();
-		m_Instance = null; 
+		if (m_Instance == this)
+			m_Instance = null; 
 		m_SM.Destroy();
 		m_SM = null;
 		Messenger.RemoveListener(ApplicationConfig.MESSAGE.UnlockScreen.ToString(), OnTransitionOut);

@@ -61,10 +61,10 @@ public class LivesManager : BaseManager
 		return true;	
 	}
 	
-	private void CheckStartNewTimer(){
+	private void CheckStartNewTimer(double i_ElapsedMinutes = 0){
 		if (!m_TimerInProgress){
 			m_TimerInProgress = true;
-			m_LostLiveTime = DateTime.Now;
+			m_LostLiveTime = DateTime.Now.AddMinutes(-i_ElapsedMinutes);
 			m_GainLiveTime = m_LostLiveTime.AddMinutes(m_TimeBetweenLives);
 			StartCoroutine ("AddLiveWait");
 		}	
@@ -72,14 +72,16 @@ public class LivesManager : BaseManager
 	
 	public IEnumerator AddLiveWait()
 	{
-		yield return new WaitForSeconds(m_TimeBetweenLives*ApplicationConfig.INTEGER_SIXTY);   //Wait
+		float l_End = Time.realtimeSinceStartup + (float)(m_GainLiveTime - DateTime.Now).TotalSeconds;
+		while (Time.realtimeSinceStartup < l_End) yield return null;   //Wait, in real time
 		AddLive();
 	}
 	
 	public void AddLive() 
 	{
+		StopCoroutine("AddLiveWait");
 		m_TimerInProgress = false;
-		m_CurrentNumberOfLives++;
+		m_CurrentNumberOfLives = Mathf.Min(m_CurrentNumberOfLives + 1, m_MaxNumberOfLives);
 		if (m_CurrentNumberOfLives < m_MaxNumberOfLives) {
 			CheckStartNewTimer();
 		}
@@ -110,7 +112,7 @@ public class LivesManager : BaseManager
 			m_CurrentNumberOfLives = m_MaxNumberOfLives;
 		}
 		else {
-			CheckStartNewTimer();	
+			CheckStartNewTimer(elapsedTime.TotalMinutes % m_TimeBetweenLives);	
 		}
 	}
 	

@@ -219,7 +219,8 @@ public class PopupManager : MonoBehaviour
 		m_ListInfoAddPopup = null;
 		m_ListHidePopup = null;
 		
-		s_Instance = null;
+		if (s_Instance == this)
+			s_Instance = null;
 	}
 
 	// Use this for initialization
@@ -262,7 +263,6 @@ public class PopupManager : MonoBehaviour
 	public void ShowPopup(ApplicationConfig.POPUP i_Popup, Callback<BasePopup> i_CallbackAddPopup)
 	{
 		this.ShowPopup (i_Popup, m_HighestPriority, false, i_CallbackAddPopup);
-		this.PlayPopupIn ();
 	}
 
 	public void ShowPopup(ApplicationConfig.POPUP i_Popup, int i_Priority, bool i_OnlyMe = false, Callback<BasePopup> i_CallbackAddPopup = null)
@@ -283,7 +283,6 @@ public class PopupManager : MonoBehaviour
 	public void ShowGenericPopup(ApplicationConfig.POPUP i_Popup, SetInfoPopup i_info)
 	{
 		this.ShowGenericPopup(i_Popup, m_HighestPriority, i_info);
-		this.PlayPopupIn ();
 	}
 	public void ShowGenericPopup(ApplicationConfig.POPUP i_Popup, int i_Priority, SetInfoPopup i_info, bool i_OnlyMe = false, Callback<BasePopup> i_CallbackAddPopup = null)
 	{

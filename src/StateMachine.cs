@@ -89,6 +89,7 @@ public class StateMachine
 
 				m_FirstStateSetted = true;
 			}
+			return true;
 		}
 		else
 		{

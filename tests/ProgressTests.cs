@@ -126,11 +126,10 @@ public class ProgressTests
 
 	// Each level's score counts in the one area its scores are submitted to.
 	[Theory]
-	[InlineData(19, "VOLCANO", 3)]
-	[InlineData(20, "VOLCANO", 3)]
-	[InlineData(21, "CITY", 12)]
-	[InlineData(41, "DOOM", 48)]
-	[InlineData(61, "FINAL", 64)]
+	[InlineData(19, "VOLCANO", 1)]
+	[InlineData(20, "CITY", 6)]
+	[InlineData(40, "DOOM", 24)]
+	[InlineData(60, "FINAL", 96)]
 	public void Leaderboards_AreaScoreIsTheSumOfItsLevels(int i_Level, string i_Area, int i_AreaScore)
 	{
 		Boot.Start();
@@ -166,10 +165,15 @@ public class ProgressTests
 		ProfileManager.Instance.Register(new RegisteredGameData(ProfileManager.ManagerId.Lives, r => { }, l_Write, () => { }), ProfileManager.GlobalFiles.GlobalFile);
 		ProfileManager.Instance.SaveAllFiles();
 
-		Start(l_Save);
+		Start(l_Save, 1);
 
 		Assert.Equal(i_Expected, LivesField<int>("m_CurrentNumberOfLives"));
 		Assert.Equal(i_TimerRuns, LivesField<bool>("m_TimerInProgress"));
+		// the time away past the lives regained counts for the next one
+		if (i_TimerRuns)
+		{
+			Assert.Contains("lives " + (i_Expected + 1), GameHost.Execute("wait " + (60 * (30 - i_MinutesAway % 30) + 5)));
+		}
 	}
 
 	[Fact]

@@ -130,6 +130,16 @@ public class ScreenTests
 		Assert.Equal("StoryPopup1,LevelInfoPopup,OneButtonPopup,EndLevelPopup", string.Join(",", l_Popups.m_ListPopup.Select(p => p.name)));
 		Assert.Equal("EndLevelPopup", l_Popups.m_CurrentPopup.name);
 	}
+
+	[Fact]
+	public void SecondPopupManager_GoesAndTheFirstStays()
+	{
+		Boot.Start();
+		PopupManager l_Popups = PopupManager.Instance;
+		Object.Instantiate(l_Popups.gameObject);
+		GameHost.RunFrames(0.1f);
+		Assert.Same(l_Popups, PopupManager.Instance);
+	}
 	#endregion
 
 	#region LevelManager template (16)
@@ -143,6 +153,16 @@ public class ScreenTests
 		float l_Time = Time.time;
 		GameHost.Execute("wait 1");
 		Assert.Equal(l_Time, Time.time);
+	}
+
+	[Fact]
+	public void LevelTemplate_SecondLevelManagerGoesAndTheFirstStays()
+	{
+		Boot.Start("--level", Scenes.c_LevelTemplate);
+		LevelManager l_Level = LevelManager.Instance;
+		Object.Instantiate(l_Level.gameObject);
+		GameHost.RunFrames(0.1f);
+		Assert.Same(l_Level, LevelManager.Instance);
 	}
 	#endregion
 
@@ -251,6 +271,7 @@ public class ScreenTests
 	public void LivesKey_RemovesOrAddsALife(string i_Key, int i_Change)
 	{
 		Boot.Start();
+		GameHost.Execute("key Q");
 		int l_Lives = Lives();
 		GameHost.Execute("key " + i_Key);
 		Assert.Equal(l_Lives + i_Change, Lives());
