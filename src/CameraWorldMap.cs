@@ -466,6 +466,7 @@ public class CameraWorldMap : MonoBehaviour
 	
 	private IEnumerator ZoomOn()
 	{
+		Callback l_CallbackComplete = this.m_CallbackComplete;
 		this.m_CoroutineStart = true;
 		this.SetupMaxs(this.m_CameraZoom.orthographicSize, this.m_TargetPos);
 		this.ValidTarget();
@@ -484,9 +485,9 @@ public class CameraWorldMap : MonoBehaviour
 		}
 		this.SetupMaxs();
 		this.m_CoroutineStart = false;
-		if (this.m_CallbackComplete != null)
+		if (l_CallbackComplete != null)
 		{
-			this.m_CallbackComplete();
+			l_CallbackComplete();
 		}
 		this.ZoomOnPos(true, this.m_CameraTransform.position, true, true, false, true, null);
 		yield break;
@@ -503,6 +504,7 @@ public class CameraWorldMap : MonoBehaviour
 		float _size = 0f;
 		this.SetupMaxs(this.m_MaxInZoom, this.m_TargetPos);
 		this.ValidTarget();
+		_distStart = Vector3.Distance(_StartPos, this.m_TargetPos);
 		while (this.m_CameraTransform.position != this.m_TargetPos || this.m_CameraZoom.orthographicSize != this.m_MaxInZoom)
 		{
 			yield return 0;
@@ -559,6 +561,7 @@ public class CameraWorldMap : MonoBehaviour
 		float _size = 0f;
 		this.SetupMaxs(this.m_MaxOutZoom, this.m_TargetPos);
 		this.ValidTarget();
+		_distStart = Vector3.Distance(_StartPos, this.m_TargetPos);
 		while (this.m_CameraTransform.position != this.m_TargetPos || this.m_CameraZoom.orthographicSize != this.m_MaxOutZoom)
 		{
 			yield return 0;

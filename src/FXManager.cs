@@ -179,7 +179,7 @@ public class FXManager : MonoBehaviour
 
 	public void ShowFireflyEvolved(Vector3 i_MatchPosition, TileInfo.TileColor i_TileColor)
 	{
-		if(m_FXTileDestroyed != string.Empty)
+		if(m_FXFireFlyEvolve != string.Empty)
 		{
 			string l_Extention = TileInfoExtention.GetExtention(i_TileColor);
 			

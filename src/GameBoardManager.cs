@@ -704,6 +704,7 @@ public class GameBoardManager : StateMachine4
     public void SetInitialTime()
     {
         m_Timer = m_CurrentLevelInfo.m_TimeLimit;
+        m_TimerInitial = m_Timer;
 
         // event / trigger change du temps restant
         if (OnTimeChanged != null)
@@ -1065,7 +1066,7 @@ public class GameBoardManager : StateMachine4
 
         // On recupere 10 tuiles random parmi toutes ces gridinfos
         List<int> toChange = new List<int>();
-        for (int i = 0; i < 10 && i < goodIndex.Count; i++)
+        for (int i = 0; i < 10 && goodIndex.Count > 0; i++)
         {
             int toAdd = UnityEngine.Random.Range(0, goodIndex.Count);
 

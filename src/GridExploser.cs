@@ -95,11 +95,12 @@ public class GridExploser : State
 			this.m_GameBoard.BoostTile(current5.Key, current5.Value);
 		}
 		this.m_GameBoard.m_TileToBoost.Clear();
+		CardManager.Card l_LastAction = this.m_GameBoard.oLastAction;
 		foreach (int current6 in this.m_GameBoard.m_PiecesToRemove)
 		{
 			FXManager.Instance.ShowTileDestroyed(GameBoardManager.Instance.GetTilePosition(current6, -1f), GameBoardManager.Instance.GetTileColor(current6));
 			this.m_GameBoard.DestroyTile(current6);
-			if (this.m_GameBoard.m_CardUsed && this.m_GameBoard.oLastAction != CardManager.Card.SenseiPunch)
+			if (this.m_GameBoard.m_CardUsed && l_LastAction != CardManager.Card.SenseiPunch)
 			{
 				FXManager.Instance.ShowActivatePower(GameBoardManager.Instance.GetTilePosition(current6, -1f));
 			}

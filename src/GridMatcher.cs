@@ -117,6 +117,8 @@ public class GridMatcher : State {
 				}
 
 			}
+			if( val_valid_match == false )
+				val_valid_match = CheckForColorMagnet();
 		}
 
 		if ( m_GameBoard.m_ReverseMoveIfNoMatch == true )

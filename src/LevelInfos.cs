@@ -612,7 +612,7 @@ public class LevelInfos
             }
             i_Qty--;
             l_TargetCount = l_TargetCandidates.Count;
-        } while (i_Qty >= 0 && l_TargetCount > 0);
+        } while (i_Qty > 0 && l_TargetCount > 0);
 
         GameBoardManager.Instance.ClearPossibility(l_CreatedCandidate);
     }

@@ -172,6 +172,11 @@ public class Match
 				}
 			}
 		}
+		if (!flag)
+		{
+			this.matchingTypes = dictionary;
+			this.matchingTiles = dictionary2;
+		}
 		if (flag)
 		{
 			int num = i_Center;

@@ -72,22 +72,22 @@ public class MovesLimit : MonoBehaviour
 		}
 
 		//show and hide the "last chance" text
-		if (tempMoves <= 9 && !m_MoveLeftFX.IsPlaying(m_AnimMoveLeftId)
-		    && tempMoves != 0)
+		if (i_Text <= 9 && !m_MoveLeftFX.IsPlaying(m_AnimMoveLeftId)
+		    && i_Text != 0)
 		{
 			m_MoveLeftFX.Play(m_AnimMoveLeftId);
 			GameBoardManager.Instance.m_Avatar.PlayAnimSad();
         }
-		else if(tempMoves > 9 && m_MoveLeftFX.isPlaying)
+		else if(i_Text > 9 && m_MoveLeftFX.isPlaying)
 		{
 			m_MoveLeftFX.Play(m_AnimMoveLeftResetId);
 		}
 		//clock tick 
-		if (tempMoves <= 9 && tempMoves != m_PreviousTime
-		    && tempMoves != 0)
+		if (i_Text <= 9 && i_Text != m_PreviousTime
+		    && i_Text != 0)
 		{
 			FabricManagerExt.Instance.PlaySFX_2D(FabricManagerExt.SoundEvent.ui_tz_timer01);
-			m_PreviousTime = tempMoves;
+			m_PreviousTime = i_Text;
 		}
 
 		m_Text.Text = LocalizationManager.Instance.GetString("id_InGame_Time");

@@ -267,7 +267,7 @@ public class TileInfo : AbstractPoolObject
 					m_FireflyTransform.GetComponent<FireFly>().m_FXSpark.startColor = new Color(1,0,0,1);
 				} else if (m_Color == TileColor.Yellow)
 				{
-					m_FireflyTransform.GetComponent<FireFly>().m_FXSpark.startColor = new Color(1,0.9f,1,1);
+					m_FireflyTransform.GetComponent<FireFly>().m_FXSpark.startColor = new Color(1,0.9f,0,1);
 				}
 				FXManager.Instance.ShowFireflyEvolved(GameBoardManager.Instance.GetTilePosition(m_Position, -1),GameBoardManager.Instance.GetTileColor(m_Position));
 

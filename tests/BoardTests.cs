@@ -96,6 +96,17 @@ public class BoardTests
 		Assert.Equal(i_Power, Game.GetTileBoost(i_Tile));
 	}
 
+	// A colour magnet swapped with a neighbour that makes no line: the move stands and the magnet goes off
+	[Fact]
+	public void Special_ColorMagnetSwappedWithoutALineClearsTheOtherColour()
+	{
+		Board(1);
+		Game.BoostTile(0, TileBoost.TilePower.ColorMagnet);
+		string l_Screen = GameHost.Execute("swap 0 right");
+		Assert.Contains("(GridInput) | Moves 19 |", l_Screen);
+		Assert.DoesNotContain("| score 0 |", l_Screen);
+	}
+
 	[Fact]
 	public void Special_StallGemAddsFourMoves()
 	{
@@ -159,6 +170,15 @@ public class BoardTests
 	{
 		Board(1);
 		Assert.Equal(i_Expected, Game.CurrentLevelInfo.GetRadiusNeighbours(i_Tile, i_Radius).OrderBy(t => t));
+	}
+
+	[Fact]
+	public void LevelInfos_ChangeRandomToColorChangesThatManyTiles()
+	{
+		Board(1);
+		int l_Red = Enumerable.Range(0, Game.LevelLength).Count(i => Game.GetTileColor(i) == TileInfo.TileColor.Red);
+		Game.CurrentLevelInfo.ChangeRandomToColor(TileInfo.TileColor.Red, 1);
+		Assert.Equal(l_Red + 1, Enumerable.Range(0, Game.LevelLength).Count(i => Game.GetTileColor(i) == TileInfo.TileColor.Red));
 	}
 
 	[Fact]

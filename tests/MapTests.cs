@@ -66,6 +66,11 @@ public class MapTests
 		Vector3 l_Pos = l_Camera.transform.position;
 		GameHost.Execute("drag 0 -200");
 		Assert.True(l_Camera.transform.position.y > l_Pos.y + 1f);
+		// a move to a place calls back once it is there
+		bool l_There = false;
+		MapManager.Instance.m_CameraWorldMap.ZoomOnPos(false, l_Pos, true, false, false, true, () => l_There = true);
+		GameHost.Execute("wait 5");
+		Assert.True(l_There);
 	}
 
 	// Level 65 won: the end-of-game popup once, then with every star the all-stars popup; both leave no back state.
