@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// JOBS.md 3, 4, 6, 7 through the host's GameBoard scene, and the board rules they rest on.
+// Play, special tiles, fireflies and the end of a level through the host's GameBoard scene, and the board rules they rest on.
 public class BoardTests
 {
 	#region Helpers
@@ -36,7 +36,7 @@ public class BoardTests
 	private static GameBoardManager Game { get { return GameBoardManager.Instance; } }
 	#endregion
 
-	#region Jobs
+	#region Played through the host
 	[Fact]
 	public void Play_MatchingSwapScoresAndRefills_OtherSwapIsReversed()
 	{

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Xunit;
 
-// Power cards (JOBS.md 5): charged, tapped in the host, their effect on the board, the card used.
+// Power cards: charged, tapped in the host, their effect on the board, the card used.
 public class CardTests
 {
 	private const string c_PowerUsed = "YOUR_ACHIEVEMENT_ID_POWER_USED";

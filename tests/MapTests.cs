@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// JOBS.md 2 (world map) and 8 (avatars), and the rules they rest on.
+// The world map and avatars, and the rules they rest on.
 public class MapTests
 {
 	private static string StartOnMap()

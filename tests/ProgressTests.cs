@@ -7,7 +7,7 @@ using DravatroSerialization;
 using UnityEngine;
 using Xunit;
 
-// Jobs 9-12: lives, progress saved and loaded, the level editor, leaderboards and achievements.
+// Lives, progress saved and loaded, the level editor, leaderboards and achievements.
 public class ProgressTests
 {
 	#region Helpers
@@ -31,7 +31,7 @@ public class ProgressTests
 	}
 	#endregion
 
-	#region Jobs
+	#region Played through the host
 	[Fact]
 	public void Progress_WonLevelShowsItsStarsAndTheNextOpenAfterRestart()
 	{

@@ -3,7 +3,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// Screens, popups, the LevelManager template, demo screens, ads, HUD widgets and debug keys (JOBS.md 13 to 19).
+// Screens, popups, the LevelManager template, demo screens, ads, HUD widgets and debug keys.
 public class ScreenTests
 {
 	private static string ToBoard()
@@ -29,7 +29,7 @@ public class ScreenTests
 		return (int)typeof(LivesManager).GetField("m_CurrentNumberOfLives", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(LivesManager.Instance);
 	}
 
-	#region Screens (14)
+	#region Screens
 	[Fact]
 	public void AvatarScreen_BackReturnsThroughTheScreenPath()
 	{
@@ -103,7 +103,7 @@ public class ScreenTests
 	}
 	#endregion
 
-	#region Popups (15)
+	#region Popups
 	[Fact]
 	public void BoardHelpPopups_StackAndHideTopFirstThenCamerasComeBack()
 	{
@@ -142,7 +142,7 @@ public class ScreenTests
 	}
 	#endregion
 
-	#region LevelManager template (16)
+	#region LevelManager template
 	[Fact]
 	public void LevelTemplate_WinsAfterFiveSecondsAndPausesTime()
 	{
@@ -166,7 +166,7 @@ public class ScreenTests
 	}
 	#endregion
 
-	#region Demo screens (17)
+	#region Demo screens
 	[Theory]
 	[InlineData("Button_DynamicPool", "list ScrollList (50 items): Panel 1 Panel 2 Panel 3 Panel 4 Panel 5 [Panel 6]")]
 	[InlineData("Button_SnapDetect", "SnapItemText=\"Panel 6\"")]
@@ -181,7 +181,7 @@ public class ScreenTests
 	}
 	#endregion
 
-	#region Ads and rating (13)
+	#region Ads and rating
 	[Theory]
 	[InlineData(false, 121f, false)]
 	[InlineData(true, 100f, false)]
@@ -212,7 +212,7 @@ public class ScreenTests
 	}
 	#endregion
 
-	#region HUD and widgets (18)
+	#region HUD and widgets
 	[Fact]
 	public void Board_MatchChangesScoreMovesAndCardTexts()
 	{
@@ -252,7 +252,7 @@ public class ScreenTests
 	}
 	#endregion
 
-	#region Debug keys (19)
+	#region Debug keys
 	[Theory]
 	[InlineData("W", "Hack route cleared!")]
 	[InlineData("E", "Hack failed")]
