@@ -21,11 +21,9 @@ public class Match
 		{
 			this.m_TileToMove = i_TileToMove;
 			this.m_MatchingTiles = new List<int>(i_MatchingTiles.Length);
-			int[] array = i_MatchingTiles;
-			for (int i = 0; i < array.Length; i++)
+			for (int i = 0; i < i_MatchingTiles.Length; i++)
 			{
-				int item = array[i];
-				this.m_MatchingTiles.Add(item);
+				this.m_MatchingTiles.Add(i_MatchingTiles[i]);
 			}
 		}
 	}
@@ -61,51 +59,51 @@ public class Match
 	{
 		this.matchingTypes = new Dictionary<int, GridMatcher.MatchType>();
 		this.matchingTiles = new Dictionary<int, List<int>>();
-		foreach (KeyValuePair<int, Match.Element> current in this.m_MatchingTiles)
+		foreach (KeyValuePair<int, Match.Element> tileEntry in this.m_MatchingTiles)
 		{
 			GridMatcher.MatchType matchType = GridMatcher.MatchType.None;
-			bool flag = false;
-			bool flag2 = (current.Value.count[Match.Direction.Left] >= 2 && current.Value.count[Match.Direction.Right] == 0) || (current.Value.count[Match.Direction.Right] >= 2 && current.Value.count[Match.Direction.Left] == 0);
-			bool flag3 = (current.Value.count[Match.Direction.Top] >= 2 && current.Value.count[Match.Direction.Bottom] == 0) || (current.Value.count[Match.Direction.Bottom] >= 2 && current.Value.count[Match.Direction.Top] == 0);
-			if (((flag3 && !flag2) || (current.Value.count[Match.Direction.Top] >= 1 && current.Value.count[Match.Direction.Bottom] >= 1)) && ((flag2 && !flag3) || (current.Value.count[Match.Direction.Left] >= 1 && current.Value.count[Match.Direction.Right] >= 1)))
+			bool isHorizontal = false;
+			bool isHorizontalEnd = (tileEntry.Value.count[Match.Direction.Left] >= 2 && tileEntry.Value.count[Match.Direction.Right] == 0) || (tileEntry.Value.count[Match.Direction.Right] >= 2 && tileEntry.Value.count[Match.Direction.Left] == 0);
+			bool isVerticalEnd = (tileEntry.Value.count[Match.Direction.Top] >= 2 && tileEntry.Value.count[Match.Direction.Bottom] == 0) || (tileEntry.Value.count[Match.Direction.Bottom] >= 2 && tileEntry.Value.count[Match.Direction.Top] == 0);
+			if (((isVerticalEnd && !isHorizontalEnd) || (tileEntry.Value.count[Match.Direction.Top] >= 1 && tileEntry.Value.count[Match.Direction.Bottom] >= 1)) && ((isHorizontalEnd && !isVerticalEnd) || (tileEntry.Value.count[Match.Direction.Left] >= 1 && tileEntry.Value.count[Match.Direction.Right] >= 1)))
 			{
 				matchType = GridMatcher.MatchType.TShaped;
 			}
-			else if (flag2 && flag3)
+			else if (isHorizontalEnd && isVerticalEnd)
 			{
 				matchType = GridMatcher.MatchType.LShaped;
 			}
 			else
 			{
-				if (current.Value.count[Match.Direction.Left] == 1)
+				if (tileEntry.Value.count[Match.Direction.Left] == 1)
 				{
-					if (current.Value.count[Match.Direction.Right] >= 3)
+					if (tileEntry.Value.count[Match.Direction.Right] >= 3)
 					{
-						flag = true;
+						isHorizontal = true;
 						matchType = GridMatcher.MatchType.Five;
 					}
-					else if (current.Value.count[Match.Direction.Right] == 2)
+					else if (tileEntry.Value.count[Match.Direction.Right] == 2)
 					{
-						flag = true;
+						isHorizontal = true;
 						matchType = GridMatcher.MatchType.Four;
 					}
-					else if (current.Value.count[Match.Direction.Right] == 1)
+					else if (tileEntry.Value.count[Match.Direction.Right] == 1)
 					{
-						flag = true;
+						isHorizontal = true;
 						matchType = GridMatcher.MatchType.Three;
 					}
 				}
-				if (current.Value.count[Match.Direction.Top] == 1)
+				if (tileEntry.Value.count[Match.Direction.Top] == 1)
 				{
-					if (current.Value.count[Match.Direction.Bottom] >= 3)
+					if (tileEntry.Value.count[Match.Direction.Bottom] >= 3)
 					{
 						matchType = GridMatcher.MatchType.FiveV;
 					}
-					else if (current.Value.count[Match.Direction.Bottom] == 2)
+					else if (tileEntry.Value.count[Match.Direction.Bottom] == 2)
 					{
 						matchType = GridMatcher.MatchType.Four;
 					}
-					else if (current.Value.count[Match.Direction.Bottom] == 1)
+					else if (tileEntry.Value.count[Match.Direction.Bottom] == 1)
 					{
 						matchType = GridMatcher.MatchType.Three;
 					}
@@ -113,79 +111,79 @@ public class Match
 			}
 			if (matchType != GridMatcher.MatchType.None)
 			{
-				List<int> list = new List<int>();
-				int num = current.Key;
-				list.Add(num);
-				Match.Direction[] array = (Match.Direction[])Enum.GetValues(typeof(Match.Direction));
-				for (int i = 0; i < array.Length; i++)
+				List<int> matchTiles = new List<int>();
+				int tile = tileEntry.Key;
+				matchTiles.Add(tile);
+				Match.Direction[] directions = (Match.Direction[])Enum.GetValues(typeof(Match.Direction));
+				for (int i = 0; i < directions.Length; i++)
 				{
-					Match.Direction direction = array[i];
+					Match.Direction direction = directions[i];
 					if (matchType == GridMatcher.MatchType.FiveV || matchType == GridMatcher.MatchType.Five || matchType == GridMatcher.MatchType.Four || matchType == GridMatcher.MatchType.Three)
 					{
-						if ((direction == Match.Direction.Bottom || direction == Match.Direction.Top) && flag)
+						if ((direction == Match.Direction.Bottom || direction == Match.Direction.Top) && isHorizontal)
 						{
 							continue;
 						}
-						if ((direction == Match.Direction.Left || direction == Match.Direction.Right) && !flag)
+						if ((direction == Match.Direction.Left || direction == Match.Direction.Right) && !isHorizontal)
 						{
 							continue;
 						}
 					}
-					num = current.Key;
-					while (this.m_MatchingTiles[num].index.ContainsKey(direction))
+					tile = tileEntry.Key;
+					while (this.m_MatchingTiles[tile].index.ContainsKey(direction))
 					{
-						int num2 = this.m_MatchingTiles[num].index[direction];
-						list.Add(num2);
-						num = num2;
+						int nextTile = this.m_MatchingTiles[tile].index[direction];
+						matchTiles.Add(nextTile);
+						tile = nextTile;
 					}
 				}
-				this.CheckForValidMatch(current.Key, list, matchType);
+				this.CheckForValidMatch(tileEntry.Key, matchTiles, matchType);
 			}
 		}
 	}
 	private void CheckForValidMatch(int i_Center, List<int> i_Tiles, GridMatcher.MatchType i_MatchType)
 	{
-		bool flag = true;
-		Dictionary<int, GridMatcher.MatchType> dictionary = new Dictionary<int, GridMatcher.MatchType>(this.matchingTypes);
-		Dictionary<int, List<int>> dictionary2 = new Dictionary<int, List<int>>(this.matchingTiles);
-		for (int i = 0; i < dictionary.Count; i++)
+		bool isValid = true;
+		Dictionary<int, GridMatcher.MatchType> savedTypes = new Dictionary<int, GridMatcher.MatchType>(this.matchingTypes);
+		Dictionary<int, List<int>> savedTiles = new Dictionary<int, List<int>>(this.matchingTiles);
+		for (int i = 0; i < savedTypes.Count; i++)
 		{
-			KeyValuePair<int, GridMatcher.MatchType> keyValuePair = dictionary.ElementAt(i);
-			List<int> list = new List<int>(i_Tiles);
-			for (int j = list.Count - 1; j >= 0; j--)
+			KeyValuePair<int, GridMatcher.MatchType> existingMatch = savedTypes.ElementAt(i);
+			List<int> remainingTiles = new List<int>(i_Tiles);
+			for (int j = remainingTiles.Count - 1; j >= 0; j--)
 			{
-				if (dictionary2[keyValuePair.Key].Contains(list[j]))
+				if (savedTiles[existingMatch.Key].Contains(remainingTiles[j]))
 				{
-					list.RemoveAt(j);
+					remainingTiles.RemoveAt(j);
 				}
 			}
-			if (list.Count != i_Tiles.Count)
+			if (remainingTiles.Count != i_Tiles.Count)
 			{
-				if (i_MatchType >= keyValuePair.Value)
+				if (i_MatchType >= existingMatch.Value)
 				{
-					this.matchingTypes.Remove(keyValuePair.Key);
-					this.matchingTiles.Remove(keyValuePair.Key);
+					this.matchingTypes.Remove(existingMatch.Key);
+					this.matchingTiles.Remove(existingMatch.Key);
 				}
 				else
 				{
-					flag = false;
+					isValid = false;
 				}
 			}
 		}
-		if (!flag)
+		if (!isValid)
 		{
-			this.matchingTypes = dictionary;
-			this.matchingTiles = dictionary2;
+			this.matchingTypes = savedTypes;
+			this.matchingTiles = savedTiles;
 		}
-		if (flag)
+		if (isValid)
 		{
-			int num = i_Center;
+			int keyTile = i_Center;
 			if (this.m_RefTile != -1 && i_Tiles.Contains(this.m_RefTile))
 			{
-				num = this.m_RefTile;
+				keyTile = this.m_RefTile;
 			}
-			this.matchingTiles.Add(num, i_Tiles);
-			this.matchingTypes.Add(num, i_MatchType);
+			this.matchingTiles.Add(keyTile, i_Tiles);
+			this.matchingTypes.Add(keyTile, i_MatchType);
 		}
 	}
 	public void SetReferenceTile(int i_Tile)
@@ -194,48 +192,48 @@ public class Match
 	}
 	public bool Add(int i_Tile, int i_Ref, Match.Direction i_Direction)
 	{
-		bool result = false;
-		bool flag = false;
+		bool shouldLink = false;
+		bool isNewTile = false;
 		if (!this.m_MatchingTiles.ContainsKey(i_Tile))
 		{
 			this.m_MatchingTiles.Add(i_Tile, new Match.Element());
-			flag = true;
-			result = true;
+			isNewTile = true;
+			shouldLink = true;
 		}
 		else if (!this.m_MatchingTiles[i_Ref].index.ContainsKey(i_Direction))
 		{
-			result = true;
+			shouldLink = true;
 		}
-		if (result && i_Ref != -1 && this.m_MatchingTiles.ContainsKey(i_Ref))
+		if (shouldLink && i_Ref != -1 && this.m_MatchingTiles.ContainsKey(i_Ref))
 		{
-			Match.Direction direction = Match.Direction.Bottom;
+			Match.Direction oppositeDirection = Match.Direction.Bottom;
 			switch (i_Direction)
 			{
 			case Match.Direction.Bottom:
-				direction = Match.Direction.Top;
+				oppositeDirection = Match.Direction.Top;
 				break;
 			case Match.Direction.Top:
-				direction = Match.Direction.Bottom;
+				oppositeDirection = Match.Direction.Bottom;
 				break;
 			case Match.Direction.Left:
-				direction = Match.Direction.Right;
+				oppositeDirection = Match.Direction.Right;
 				break;
 			case Match.Direction.Right:
-				direction = Match.Direction.Left;
+				oppositeDirection = Match.Direction.Left;
 				break;
 			}
-			this.m_MatchingTiles[i_Tile].index.Add(direction, i_Ref);
-			this.m_MatchingTiles[i_Tile].count[direction] = 1 + this.m_MatchingTiles[i_Ref].count[direction];
+			this.m_MatchingTiles[i_Tile].index.Add(oppositeDirection, i_Ref);
+			this.m_MatchingTiles[i_Tile].count[oppositeDirection] = 1 + this.m_MatchingTiles[i_Ref].count[oppositeDirection];
 			this.m_MatchingTiles[i_Ref].index.Add(i_Direction, i_Tile);
-			int num = i_Ref;
-			num = i_Ref;
-			while (this.m_MatchingTiles[num].index.ContainsKey(direction))
+			int tile = i_Ref;
+			tile = i_Ref;
+			while (this.m_MatchingTiles[tile].index.ContainsKey(oppositeDirection))
 			{
-				this.m_MatchingTiles[num].count[i_Direction] = 1 + this.m_MatchingTiles[this.m_MatchingTiles[num].index[i_Direction]].count[i_Direction];
-				num = this.m_MatchingTiles[num].index[direction];
+				this.m_MatchingTiles[tile].count[i_Direction] = 1 + this.m_MatchingTiles[this.m_MatchingTiles[tile].index[i_Direction]].count[i_Direction];
+				tile = this.m_MatchingTiles[tile].index[oppositeDirection];
 			}
-			this.m_MatchingTiles[num].count[i_Direction] = 1 + this.m_MatchingTiles[this.m_MatchingTiles[num].index[i_Direction]].count[i_Direction];
+			this.m_MatchingTiles[tile].count[i_Direction] = 1 + this.m_MatchingTiles[this.m_MatchingTiles[tile].index[i_Direction]].count[i_Direction];
 		}
-		return flag;
+		return isNewTile;
 	}
 }
