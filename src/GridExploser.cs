@@ -16,18 +16,18 @@ public class GridExploser : State
 		base.Enter();
 		while (this.m_GameBoard.m_PowerToPlay.Count > 0)
 		{
-			Dictionary<int, TileBoost> dictionary = new Dictionary<int, TileBoost>(this.m_GameBoard.m_PowerToPlay);
+			Dictionary<int, TileBoost> powersToPlay = new Dictionary<int, TileBoost>(this.m_GameBoard.m_PowerToPlay);
 			this.m_GameBoard.m_PowerToPlay.Clear();
-			foreach (KeyValuePair<int, TileBoost> current in dictionary)
+			foreach (KeyValuePair<int, TileBoost> powerToPlay in powersToPlay)
 			{
-				switch (current.Value.m_PowerToPlay)
+				switch (powerToPlay.Value.m_PowerToPlay)
 				{
 				case TileBoost.TilePower.DeletionChip:
 					FabricManagerExt.Instance.PlaySFX_2D(FabricManagerExt.SoundEvent.bp_tz_deletion);
-					foreach (int current2 in (List<int>)current.Value.m_SupInfo)
+					foreach (int clearedTile in (List<int>)powerToPlay.Value.m_SupInfo)
 					{
-						this.m_GameBoard.ForceHackRoute(current2, GridInfo.GridType.TodoNormal);
-						FXManager.Instance.ShowDeletionTile(GameBoardManager.Instance.GetTilePosition(current2, -1f));
+						this.m_GameBoard.ForceHackRoute(clearedTile, GridInfo.GridType.TodoNormal);
+						FXManager.Instance.ShowDeletionTile(GameBoardManager.Instance.GetTilePosition(clearedTile, -1f));
 					}
 					break;
 				case TileBoost.TilePower.StallGem:
@@ -37,12 +37,12 @@ public class GridExploser : State
 				case TileBoost.TilePower.FireBomb:
 				{
 					FabricManagerExt.Instance.PlaySFX_2D(FabricManagerExt.SoundEvent.bp_tz_firebomb);
-					FXManager.Instance.ShowBombTile(GameBoardManager.Instance.GetTilePosition(current.Key, -1f));
-					List<int> radiusNeighbours = this.m_GameBoard.GetRadiusNeighbours(current.Key, (int)current.Value.m_SupInfo);
-					foreach (int current3 in radiusNeighbours)
+					FXManager.Instance.ShowBombTile(GameBoardManager.Instance.GetTilePosition(powerToPlay.Key, -1f));
+					List<int> radiusNeighbours = this.m_GameBoard.GetRadiusNeighbours(powerToPlay.Key, (int)powerToPlay.Value.m_SupInfo);
+					foreach (int neighbour in radiusNeighbours)
 					{
-						TileBoost.TilePower tileBoost = this.m_GameBoard.GetTileBoost(current3);
-						if (!this.m_GameBoard.m_PiecesToRemove.Contains(current3) && tileBoost != TileBoost.TilePower.None)
+						TileBoost.TilePower tileBoost = this.m_GameBoard.GetTileBoost(neighbour);
+						if (!this.m_GameBoard.m_PiecesToRemove.Contains(neighbour) && tileBoost != TileBoost.TilePower.None)
 						{
 							object supInfo = null;
 							switch (tileBoost)
@@ -54,59 +54,59 @@ public class GridExploser : State
 								supInfo = new List<int>(radiusNeighbours);
 								break;
 							}
-							this.m_GameBoard.m_PowerToPlay.Add(current3, new TileBoost(tileBoost, supInfo));
+							this.m_GameBoard.m_PowerToPlay.Add(neighbour, new TileBoost(tileBoost, supInfo));
 						}
-						ComboManager.Instance.AddScore(GridMatcher.MatchType.None, current3);
-						this.m_GameBoard.m_PiecesToRemove.Add(current3);
+						ComboManager.Instance.AddScore(GridMatcher.MatchType.None, neighbour);
+						this.m_GameBoard.m_PiecesToRemove.Add(neighbour);
 					}
 					break;
 				}
 				case TileBoost.TilePower.ColorMagnet:
 				{
 					FabricManagerExt.Instance.PlaySFX_2D(FabricManagerExt.SoundEvent.bp_tz_color);
-					List<int> allColored = this.m_GameBoard.GetAllColored(this.m_GameBoard.GetTileColor(current.Key));
-					foreach (int current4 in allColored)
+					List<int> allColored = this.m_GameBoard.GetAllColored(this.m_GameBoard.GetTileColor(powerToPlay.Key));
+					foreach (int coloredTile in allColored)
 					{
-						TileBoost.TilePower tileBoost2 = this.m_GameBoard.GetTileBoost(current4);
-						if (!this.m_GameBoard.m_PiecesToRemove.Contains(current4) && tileBoost2 != TileBoost.TilePower.None)
+						TileBoost.TilePower tileBoost = this.m_GameBoard.GetTileBoost(coloredTile);
+						if (!this.m_GameBoard.m_PiecesToRemove.Contains(coloredTile) && tileBoost != TileBoost.TilePower.None)
 						{
-							object supInfo2 = null;
-							switch (tileBoost2)
+							object supInfo = null;
+							switch (tileBoost)
 							{
 							case TileBoost.TilePower.FireBomb:
-								supInfo2 = 1;
+								supInfo = 1;
 								break;
 							case TileBoost.TilePower.DeletionChip:
-								supInfo2 = new List<int>(allColored);
+								supInfo = new List<int>(allColored);
 								break;
 							}
-							this.m_GameBoard.m_PowerToPlay.Add(current4, new TileBoost(tileBoost2, supInfo2));
+							this.m_GameBoard.m_PowerToPlay.Add(coloredTile, new TileBoost(tileBoost, supInfo));
 						}
-						ComboManager.Instance.AddScore(GridMatcher.MatchType.None, current4);
-						this.m_GameBoard.m_PiecesToRemove.Add(current4);
+						ComboManager.Instance.AddScore(GridMatcher.MatchType.None, coloredTile);
+						this.m_GameBoard.m_PiecesToRemove.Add(coloredTile);
 					}
 					break;
 				}
 				}
 			}
 		}
-		foreach (KeyValuePair<int, TileBoost.TilePower> current5 in this.m_GameBoard.m_TileToBoost)
+		foreach (KeyValuePair<int, TileBoost.TilePower> tileToBoost in this.m_GameBoard.m_TileToBoost)
 		{
-			this.m_GameBoard.BoostTile(current5.Key, current5.Value);
+			this.m_GameBoard.BoostTile(tileToBoost.Key, tileToBoost.Value);
 		}
 		this.m_GameBoard.m_TileToBoost.Clear();
 		CardManager.Card l_LastAction = this.m_GameBoard.oLastAction;
-		foreach (int current6 in this.m_GameBoard.m_PiecesToRemove)
+		foreach (int pieceToRemove in this.m_GameBoard.m_PiecesToRemove)
 		{
-			FXManager.Instance.ShowTileDestroyed(GameBoardManager.Instance.GetTilePosition(current6, -1f), GameBoardManager.Instance.GetTileColor(current6));
-			this.m_GameBoard.DestroyTile(current6);
+			FXManager.Instance.ShowTileDestroyed(GameBoardManager.Instance.GetTilePosition(pieceToRemove, -1f), GameBoardManager.Instance.GetTileColor(pieceToRemove));
+			this.m_GameBoard.DestroyTile(pieceToRemove);
 			if (this.m_GameBoard.m_CardUsed && l_LastAction != CardManager.Card.SenseiPunch)
 			{
-				FXManager.Instance.ShowActivatePower(GameBoardManager.Instance.GetTilePosition(current6, -1f));
+				FXManager.Instance.ShowActivatePower(GameBoardManager.Instance.GetTilePosition(pieceToRemove, -1f));
 			}
 			else if (this.m_GameBoard.m_CardUsed)
 			{
-				FXManager.Instance.ShowSenseiPunch(GameBoardManager.Instance.GetTilePosition(current6, -1f));
+				FXManager.Instance.ShowSenseiPunch(GameBoardManager.Instance.GetTilePosition(pieceToRemove, -1f));
 			}
 			this.m_GameBoard.oLastAction = CardManager.Card.None;
 		}

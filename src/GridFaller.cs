@@ -34,11 +34,11 @@ public class GridFaller : State
 		this.m_TileFalled = 0;
 		this.m_GameBoard.m_FallingEnd = false;
 		this.m_GameBoard.OnTileMoveDone -= new Action<int>(this.OnTileFallDone);
-		foreach (GridInfo current in this.m_GameBoard.CurrentLevelInfo.m_GridInfos)
+		foreach (GridInfo gridInfo in this.m_GameBoard.CurrentLevelInfo.m_GridInfos)
 		{
-			if (current.m_CurrentTile != null && current.m_CurrentTile.m_Power != TileBoost.TilePower.None)
+			if (gridInfo.m_CurrentTile != null && gridInfo.m_CurrentTile.m_Power != TileBoost.TilePower.None)
 			{
-				current.m_Locked = false;
+				gridInfo.m_Locked = false;
 			}
 		}
 	}
@@ -71,19 +71,19 @@ public class GridFaller : State
 
 	private void PlaySFX()
 	{
-		List<float> list = new List<float>();
+		List<float> fallingColumnsX = new List<float>();
 		for (int i = this.m_GameBoard.LevelLength - 1; i >= 0; i--)
 		{
 			if (this.m_GameBoard.FallTile(i))
 			{
 				Vector3 tilePosition = this.m_GameBoard.GetTilePosition(i, 0f);
-				if (!list.Contains(tilePosition.x))
+				if (!fallingColumnsX.Contains(tilePosition.x))
 				{
-					list.Add(tilePosition.x);
+					fallingColumnsX.Add(tilePosition.x);
 				}
 			}
 		}
-		for (int j = 0; j < list.Count; j++)
+		for (int j = 0; j < fallingColumnsX.Count; j++)
 		{
 			FabricManagerExt.Instance.PlaySFX_2D(FabricManagerExt.SoundEvent.pi_tz_fall_many);
 		}
