@@ -120,7 +120,7 @@ public class ComboManager : MonoBehaviour
 
 		m_Score += l_Score * m_CurrentCombo;
 
-		FXManager.Instance.ShowMatchCompletedScore(GameBoardManager.Instance.GetTilePosition(i_Tile,-1f),GameBoardManager.Instance.GetTileColor(i_Tile),l_Score*m_CurrentCombo);
+		FXManager.Instance.ShowMatchCompletedScore(GameBoardManager.Instance.GetTilePosition(i_Tile,GameBoardManager.ZFXPosition),GameBoardManager.Instance.GetTileColor(i_Tile),l_Score*m_CurrentCombo);
 
 		if(OnScoreChanged != null)
 			OnScoreChanged(m_Score);

@@ -27,7 +27,7 @@ public class GridExploser : State
 					foreach (int clearedTile in (List<int>)powerToPlay.Value.m_SupInfo)
 					{
 						this.m_GameBoard.ForceHackRoute(clearedTile, GridInfo.GridType.TodoNormal);
-						FXManager.Instance.ShowDeletionTile(GameBoardManager.Instance.GetTilePosition(clearedTile, -1f));
+						FXManager.Instance.ShowDeletionTile(GameBoardManager.Instance.GetTilePosition(clearedTile, GameBoardManager.ZFXPosition));
 					}
 					break;
 				case TileBoost.TilePower.StallGem:
@@ -37,7 +37,7 @@ public class GridExploser : State
 				case TileBoost.TilePower.FireBomb:
 				{
 					FabricManagerExt.Instance.PlaySFX_2D(FabricManagerExt.SoundEvent.bp_tz_firebomb);
-					FXManager.Instance.ShowBombTile(GameBoardManager.Instance.GetTilePosition(powerToPlay.Key, -1f));
+					FXManager.Instance.ShowBombTile(GameBoardManager.Instance.GetTilePosition(powerToPlay.Key, GameBoardManager.ZFXPosition));
 					List<int> radiusNeighbours = this.m_GameBoard.GetRadiusNeighbours(powerToPlay.Key, (int)powerToPlay.Value.m_SupInfo);
 					foreach (int neighbour in radiusNeighbours)
 					{
@@ -98,15 +98,15 @@ public class GridExploser : State
 		CardManager.Card l_LastAction = this.m_GameBoard.oLastAction;
 		foreach (int pieceToRemove in this.m_GameBoard.m_PiecesToRemove)
 		{
-			FXManager.Instance.ShowTileDestroyed(GameBoardManager.Instance.GetTilePosition(pieceToRemove, -1f), GameBoardManager.Instance.GetTileColor(pieceToRemove));
+			FXManager.Instance.ShowTileDestroyed(GameBoardManager.Instance.GetTilePosition(pieceToRemove, GameBoardManager.ZFXPosition), GameBoardManager.Instance.GetTileColor(pieceToRemove));
 			this.m_GameBoard.DestroyTile(pieceToRemove);
 			if (this.m_GameBoard.m_CardUsed && l_LastAction != CardManager.Card.SenseiPunch)
 			{
-				FXManager.Instance.ShowActivatePower(GameBoardManager.Instance.GetTilePosition(pieceToRemove, -1f));
+				FXManager.Instance.ShowActivatePower(GameBoardManager.Instance.GetTilePosition(pieceToRemove, GameBoardManager.ZFXPosition));
 			}
 			else if (this.m_GameBoard.m_CardUsed)
 			{
-				FXManager.Instance.ShowSenseiPunch(GameBoardManager.Instance.GetTilePosition(pieceToRemove, -1f));
+				FXManager.Instance.ShowSenseiPunch(GameBoardManager.Instance.GetTilePosition(pieceToRemove, GameBoardManager.ZFXPosition));
 			}
 			this.m_GameBoard.oLastAction = CardManager.Card.None;
 		}

@@ -113,7 +113,7 @@ public class GridInfo : MonoBehaviourDravatro
         switch (m_Type)
         {
             case GridType.Block2:
-                FXManager.Instance.ShowBlockBreak(GameBoardManager.Instance.GetTilePosition(m_CurrentTile.m_Position, -1f));
+                FXManager.Instance.ShowBlockBreak(GameBoardManager.Instance.GetTilePosition(m_CurrentTile.m_Position, GameBoardManager.ZFXPosition));
                 if (GameBoardManager.Instance.m_CardMaster == true)
                 {
                     if (GameBoardManager.Instance.RemoveHackTile(m_CurrentTile.m_Position) == true)
@@ -121,7 +121,7 @@ public class GridInfo : MonoBehaviourDravatro
                         HideHackRouteStroke();
                         m_FXAnimRef.Play(m_AnimNameMatch);
                         m_Type = GridType.HackRoute;
-                        FXManager.Instance.ShowHackCleared(GameBoardManager.Instance.GetTilePosition(m_CurrentTile.m_Position, -1f));
+                        FXManager.Instance.ShowHackCleared(GameBoardManager.Instance.GetTilePosition(m_CurrentTile.m_Position, GameBoardManager.ZFXPosition));
                     }
                     else
                         m_Type = GridType.Done;
@@ -130,7 +130,7 @@ public class GridInfo : MonoBehaviourDravatro
                     m_Type = GridType.Block1;
                 break;
             case GridType.Block1:
-                FXManager.Instance.ShowBlockBreak(GameBoardManager.Instance.GetTilePosition(m_CurrentTile.m_Position, -1f));
+                FXManager.Instance.ShowBlockBreak(GameBoardManager.Instance.GetTilePosition(m_CurrentTile.m_Position, GameBoardManager.ZFXPosition));
                 if (GameBoardManager.Instance.m_CardMaster == true)
                 {
                     if (GameBoardManager.Instance.RemoveHackTile(m_CurrentTile.m_Position) == true)
@@ -138,7 +138,7 @@ public class GridInfo : MonoBehaviourDravatro
                         HideHackRouteStroke();
                         m_FXAnimRef.Play(m_AnimNameMatch);
                         m_Type = GridType.HackRoute;
-                        FXManager.Instance.ShowHackCleared(GameBoardManager.Instance.GetTilePosition(m_CurrentTile.m_Position, -1f));
+                        FXManager.Instance.ShowHackCleared(GameBoardManager.Instance.GetTilePosition(m_CurrentTile.m_Position, GameBoardManager.ZFXPosition));
                     }
                     else
                         m_Type = GridType.Done;
@@ -152,7 +152,7 @@ public class GridInfo : MonoBehaviourDravatro
                     HideHackRouteStroke();
                     m_FXAnimRef.Play(m_AnimNameMatch);
                     m_Type = GridType.HackRoute;
-                    FXManager.Instance.ShowHackCleared(GameBoardManager.Instance.GetTilePosition(m_CurrentTile.m_Position, -1f));
+                    FXManager.Instance.ShowHackCleared(GameBoardManager.Instance.GetTilePosition(m_CurrentTile.m_Position, GameBoardManager.ZFXPosition));
                 }
                 else
                     m_Type = GridType.Done;

@@ -63,7 +63,7 @@ public class LevelInfos
         for (int i = 0; i < m_GridInfos.Length; i++)
         {
             m_GridInfos[i].transform.position = GameBoardManager.Instance.GetTilePosition(i, 
-                m_GridInfos[i].Type == GridInfo.GridType.NoTile || m_GridInfos[i].Type == GridInfo.GridType.Avatar ? -0.1f : 2f);
+                m_GridInfos[i].Type == GridInfo.GridType.NoTile || m_GridInfos[i].Type == GridInfo.GridType.Avatar ? GameBoardManager.ZHidePosition : GameBoardManager.ZGridPosition);
 
             if (m_GridInfos[i].Type == GridInfo.GridType.Avatar && m_AvatarWasCreated == false)
             {

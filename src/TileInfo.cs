@@ -184,17 +184,17 @@ public class TileInfo : AbstractPoolObject
             switch (m_Power)
             {
                 case TileBoost.TilePower.ColorMagnet:
-                    m_FXRef = FXManager.Instance.ShowMagnet(GameBoardManager.Instance.GetTilePosition(m_Position, -1));
+                    m_FXRef = FXManager.Instance.ShowMagnet(GameBoardManager.Instance.GetTilePosition(m_Position, GameBoardManager.ZFXPosition));
                     break;
                 case TileBoost.TilePower.DeletionChip:
-                    m_FXRef = FXManager.Instance.ShowDeletion(GameBoardManager.Instance.GetTilePosition(m_Position, -1));
+                    m_FXRef = FXManager.Instance.ShowDeletion(GameBoardManager.Instance.GetTilePosition(m_Position, GameBoardManager.ZFXPosition));
                     break;
                 case TileBoost.TilePower.FireBomb:
-                    m_FXRef = FXManager.Instance.ShowBomb(GameBoardManager.Instance.GetTilePosition(m_Position, -1));
+                    m_FXRef = FXManager.Instance.ShowBomb(GameBoardManager.Instance.GetTilePosition(m_Position, GameBoardManager.ZFXPosition));
                     break;
                 case TileBoost.TilePower.StallGem:
 
-                    m_FXRef = FXManager.Instance.ShowStallGem(GameBoardManager.Instance.GetTilePosition(m_Position, -1), m_Color);
+                    m_FXRef = FXManager.Instance.ShowStallGem(GameBoardManager.Instance.GetTilePosition(m_Position, GameBoardManager.ZFXPosition), m_Color);
                     break;
             }
 
@@ -232,7 +232,7 @@ public class TileInfo : AbstractPoolObject
 
 		m_FireflyPower = 0;
 
-		GameObject fxFirefly = FXManager.Instance.ShowFireflyAppear(GameBoardManager.Instance.GetTilePosition(m_Position, -1));
+		GameObject fxFirefly = FXManager.Instance.ShowFireflyAppear(GameBoardManager.Instance.GetTilePosition(m_Position, GameBoardManager.ZFXPosition));
 		fxFirefly.GetComponent<Animation>().Play("fxFireflyAppear");
 
 		GameBoardManager.Instance.m_Avatar.PlayAnimSad();
@@ -269,7 +269,7 @@ public class TileInfo : AbstractPoolObject
 				{
 					m_FireflyTransform.GetComponent<FireFly>().m_FXSpark.startColor = new Color(1,0.9f,0,1);
 				}
-				FXManager.Instance.ShowFireflyEvolved(GameBoardManager.Instance.GetTilePosition(m_Position, -1),GameBoardManager.Instance.GetTileColor(m_Position));
+				FXManager.Instance.ShowFireflyEvolved(GameBoardManager.Instance.GetTilePosition(m_Position, GameBoardManager.ZFXPosition),GameBoardManager.Instance.GetTileColor(m_Position));
 
 			}
 
@@ -319,7 +319,7 @@ public class TileInfo : AbstractPoolObject
 		m_IsMoving = true;
         m_Position = m_PlacesToMove[0];
 		Hashtable hash = m_HashMoves[m_MoveTypeTo[0]];
-        hash["position"] = GameBoardManager.Instance.GetTilePosition(m_Position, 1);
+        hash["position"] = GameBoardManager.Instance.GetTilePosition(m_Position, GameBoardManager.ZTilePosition);
 		m_Tween.MoveTo(gameObject, hash);
 
 	}
