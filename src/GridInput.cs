@@ -54,9 +54,9 @@ public class GridInput : State
 			if (this.m_Timer >= this.m_TimeForHint)
 			{
 				this.m_Timer = 0f;
-				foreach (int current in this.m_SelectedHint)
+				foreach (int hintTile in this.m_SelectedHint)
 				{
-					this.m_GameBoard.ShowHint(current);
+					this.m_GameBoard.ShowHint(hintTile);
 				}
 				FabricManagerExt.Instance.PlaySFX_2D(FabricManagerExt.SoundEvent.ui_tz_hint);
 				GameBoardManager.Instance.m_Avatar.PlayAnimBoring();
@@ -127,23 +127,23 @@ public class GridInput : State
 					break;
 				case CardManager.Card.Growth:
 				{
-					List<int> list = new List<int>();
+					List<int> recolorCandidates = new List<int>();
 					TileInfo.TileColor tileColor = this.m_GameBoard.GetTileColor(this.m_CurrentTile.m_Position);
 					for (int i = 0; i < this.m_GameBoard.LevelLength; i++)
 					{
-						TileInfo.TileColor tileColor2 = this.m_GameBoard.GetTileColor(i);
-						if (tileColor2 != tileColor && tileColor2 != TileInfo.TileColor.Count)
+						TileInfo.TileColor candidateColor = this.m_GameBoard.GetTileColor(i);
+						if (candidateColor != tileColor && candidateColor != TileInfo.TileColor.Count)
 						{
-							list.Add(i);
+							recolorCandidates.Add(i);
 						}
 					}
 					for (int j = 0; j < 5; j++)
 					{
-						int index = UnityEngine.Random.Range(0, list.Count);
-						int num = list[index];
-						list.RemoveAt(index);
-						this.m_GameBoard.ChangeTileColor(num, tileColor);
-						this.m_GameBoard.m_MatchingPieces.Add(num);
+						int index = UnityEngine.Random.Range(0, recolorCandidates.Count);
+						int recoloredTile = recolorCandidates[index];
+						recolorCandidates.RemoveAt(index);
+						this.m_GameBoard.ChangeTileColor(recoloredTile, tileColor);
+						this.m_GameBoard.m_MatchingPieces.Add(recoloredTile);
 					}
 					this.m_GameBoard.m_ReverseMoveIfNoMatch = false;
 					this.m_MoveEngaged = true;
@@ -161,54 +161,54 @@ public class GridInput : State
 		case POINTER_INFO.INPUT_EVENT.DRAG:
 			if (!(this.m_CurrentTile == null) && !this.m_lockedTile)
 			{
-				Vector3 a = ptr.camera.ScreenToWorldPoint(ptr.devicePos);
-				Vector3 b = ptr.camera.ScreenToWorldPoint(ptr.origPos);
-				if ((a - b).sqrMagnitude > this.m_GameBoard.TileX * this.m_GameBoard.TileX / 4f)
+				Vector3 pointerWorldPos = ptr.camera.ScreenToWorldPoint(ptr.devicePos);
+				Vector3 originWorldPos = ptr.camera.ScreenToWorldPoint(ptr.origPos);
+				if ((pointerWorldPos - originWorldPos).sqrMagnitude > this.m_GameBoard.TileX * this.m_GameBoard.TileX / 4f)
 				{
 					int position = this.m_CurrentTile.m_Position;
-					int num2 = -1;
-					float num3 = Vector3.Angle(Vector3.up, ptr.inputDelta);
-					if (num3 < 45f)
+					int targetPosition = -1;
+					float angle = Vector3.Angle(Vector3.up, ptr.inputDelta);
+					if (angle < 45f)
 					{
-						num2 = position - this.m_GameBoard.LevelWidth;
+						targetPosition = position - this.m_GameBoard.LevelWidth;
 						GameBoardManager.Instance.m_SwipeDir = GameBoardManager.SwipeDir.Vertical;
 					}
-					else if (num3 > 135f)
+					else if (angle > 135f)
 					{
-						num2 = position + this.m_GameBoard.LevelWidth;
-						if (num2 >= this.m_GameBoard.LevelLength)
+						targetPosition = position + this.m_GameBoard.LevelWidth;
+						if (targetPosition >= this.m_GameBoard.LevelLength)
 						{
-							num2 = -1;
+							targetPosition = -1;
 						}
 						GameBoardManager.Instance.m_SwipeDir = GameBoardManager.SwipeDir.Vertical;
 					}
 					else
 					{
 						GameBoardManager.Instance.m_SwipeDir = GameBoardManager.SwipeDir.Horizontal;
-						float num4 = Vector3.Dot(Vector3.right, ptr.inputDelta);
-						if (num4 > 0f)
+						float horizontalDelta = Vector3.Dot(Vector3.right, ptr.inputDelta);
+						if (horizontalDelta > 0f)
 						{
-							num2 = position + 1;
-							if (num2 % this.m_GameBoard.LevelWidth == 0)
+							targetPosition = position + 1;
+							if (targetPosition % this.m_GameBoard.LevelWidth == 0)
 							{
-								num2 = -1;
+								targetPosition = -1;
 							}
 						}
 						else
 						{
-							num2 = position - 1;
-							if (num2 % this.m_GameBoard.LevelWidth == this.m_GameBoard.LevelWidth - 1)
+							targetPosition = position - 1;
+							if (targetPosition % this.m_GameBoard.LevelWidth == this.m_GameBoard.LevelWidth - 1)
 							{
-								num2 = -1;
+								targetPosition = -1;
 							}
 						}
 					}
-					if (num2 >= 0 && !this.m_GameBoard.IsLocked(num2))
+					if (targetPosition >= 0 && !this.m_GameBoard.IsLocked(targetPosition))
 					{
-						if (this.m_GameBoard.SwapTiles(position, num2))
+						if (this.m_GameBoard.SwapTiles(position, targetPosition))
 						{
 							this.m_GameBoard.m_MatchingPieces.Add(position);
-							this.m_GameBoard.m_MatchingPieces.Add(num2);
+							this.m_GameBoard.m_MatchingPieces.Add(targetPosition);
 							this.m_GameBoard.m_ReverseMoveIfNoMatch = true;
 							this.m_MoveEngaged = true;
 						}
