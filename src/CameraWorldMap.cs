@@ -42,7 +42,7 @@ public class CameraWorldMap : MonoBehaviour
 	private Vector3 m_Pos2 = Vector3.zero;
 
 	
-	private Vector3 m_Pos3 = Vector3.zero;
+	private Vector3 m_PinchMiddle = Vector3.zero;
 
 	
 	private float m_MaxYUp;
@@ -138,20 +138,19 @@ public class CameraWorldMap : MonoBehaviour
 	
 	private void CalculateMaxSize()
 	{
-		float num = 10f;
-		float num2 = 0f;
+		float _orthoSize = 10f;
+		float _viewHeight = 0f;
 		if (Screen.height > Screen.width)
 		{
-			float x = this.m_InterfaceMap_Mesh.bounds.size.x;
-			num2 = (float)Screen.height * x / (float)Screen.width;
+			_viewHeight = (float)Screen.height * this.m_InterfaceMap_Mesh.bounds.size.x / (float)Screen.width;
 		}
 		else
 		{
-			num2 = this.m_InterfaceMap_Mesh.bounds.size.y;
+			_viewHeight = this.m_InterfaceMap_Mesh.bounds.size.y;
 		}
-		num = num2 / 2f;
-		this.m_MaxOutZoom = num;
-		this.m_CameraZoom.orthographicSize = num;
+		_orthoSize = _viewHeight / 2f;
+		this.m_MaxOutZoom = _orthoSize;
+		this.m_CameraZoom.orthographicSize = _orthoSize;
 	}
 
 	
@@ -205,14 +204,14 @@ public class CameraWorldMap : MonoBehaviour
 				{
 					this.m_PosZoom1 = Input.GetTouch(0).position;
 					this.m_PosZoom2 = Input.GetTouch(1).position;
-					float num = Vector2.Distance(this.m_LastPosZoom1, this.m_LastPosZoom2);
-					float num2 = Vector2.Distance(this.m_PosZoom1, this.m_PosZoom2);
-					float num3 = Vector2.Distance(this.m_DeltaZoom1, Input.GetTouch(0).deltaPosition);
-					float num4 = Vector2.Distance(this.m_DeltaZoom2, Input.GetTouch(1).deltaPosition);
-					float num5 = num3;
-					if (num4 > num5)
+					float _lastDistance = Vector2.Distance(this.m_LastPosZoom1, this.m_LastPosZoom2);
+					float _distance = Vector2.Distance(this.m_PosZoom1, this.m_PosZoom2);
+					float _deltaChange1 = Vector2.Distance(this.m_DeltaZoom1, Input.GetTouch(0).deltaPosition);
+					float _deltaChange2 = Vector2.Distance(this.m_DeltaZoom2, Input.GetTouch(1).deltaPosition);
+					float _zoomFactor = _deltaChange1;
+					if (_deltaChange2 > _zoomFactor)
 					{
-						num5 = num4;
+						_zoomFactor = _deltaChange2;
 					}
 					this.m_Pos = Vector3.zero;
 					this.m_Pos.x = this.m_PosZoom1.x;
@@ -224,21 +223,21 @@ public class CameraWorldMap : MonoBehaviour
 					this.m_Pos2.y = this.m_PosZoom2.y;
 					this.m_Pos2.z = this.m_Z_Camera;
 					this.m_Pos2 = this.m_CameraZoom.ScreenToWorldPoint(this.m_Pos2);
-					this.m_Pos3 = this.GetMiddle(this.m_Pos, this.m_Pos2, Vector2.Distance(this.m_Pos, this.m_Pos2) / 2f);
-					this.m_Pos = this.m_Pos3;
+					this.m_PinchMiddle = this.GetMiddle(this.m_Pos, this.m_Pos2, Vector2.Distance(this.m_Pos, this.m_Pos2) / 2f);
+					this.m_Pos = this.m_PinchMiddle;
 					this.m_Pos.z = this.m_Z_Camera;
-					if (num - num2 > 1f || num - num2 < -1f)
+					if (_lastDistance - _distance > 1f || _lastDistance - _distance < -1f)
 					{
-						if (num > num2)
+						if (_lastDistance > _distance)
 						{
 							if (this.m_CameraZoom.orthographicSize < this.m_MaxOutZoom)
 							{
-								this.ZoomCamera(this.m_ZoomUpdate * num5, this.m_Pos, true);
+								this.ZoomCamera(this.m_ZoomUpdate * _zoomFactor, this.m_Pos, true);
 							}
 						}
-						else if (num < num2 && this.m_CameraZoom.orthographicSize > this.m_MaxInZoom)
+						else if (_lastDistance < _distance && this.m_CameraZoom.orthographicSize > this.m_MaxInZoom)
 						{
-							this.ZoomCamera(-(this.m_ZoomUpdate * num5), this.m_Pos, true);
+							this.ZoomCamera(-(this.m_ZoomUpdate * _zoomFactor), this.m_Pos, true);
 						}
 					}
 				}
@@ -612,66 +611,65 @@ public class CameraWorldMap : MonoBehaviour
 	}
 
 	
-	private Vector3 GetMiddle(Vector3 A, Vector3 B, float x)
+	private Vector3 GetMiddle(Vector3 A, Vector3 B, float _distance)
 	{
-		Vector3 result = x * Vector3.Normalize(B - A) + A;
-		return result;
+		return _distance * Vector3.Normalize(B - A) + A;
 	}
 
 	
 	private void SetupMaxs()
 	{
-		Vector3 b = Vector3.zero;
-		Vector3 position = this.m_InterfaceMap_Transform.position;
-		position.x -= this.m_InterfaceMap_Mesh.bounds.size.x / 2f;
-		position.y -= this.m_InterfaceMap_Mesh.bounds.size.y / 2f;
-		Vector3 position2 = this.m_InterfaceMap_Transform.position;
-		position2.x += this.m_InterfaceMap_Mesh.bounds.size.x / 2f;
-		position2.y += this.m_InterfaceMap_Mesh.bounds.size.y / 2f;
-		Vector3 vector = this.m_CameraZoom.ScreenToWorldPoint(Vector3.zero);
-		b.x = (float)Screen.width;
-		b.y = (float)Screen.height;
-		b.z = 0f;
-		Vector3 vector2 = this.m_CameraZoom.ScreenToWorldPoint(b);
-		float num = vector2.x - vector.x;
-		float num2 = vector2.y - vector.y;
-		this.m_MaxXDown = position.x + num / 2f;
-		this.m_MaxYDown = position.y + num2 / 2f;
-		this.m_MaxXUp = position2.x - num / 2f;
-		this.m_MaxYUp = position2.y - num2 / 2f;
+		Vector3 _screenTopRight = Vector3.zero;
+		Vector3 _mapBottomLeft = this.m_InterfaceMap_Transform.position;
+		_mapBottomLeft.x -= this.m_InterfaceMap_Mesh.bounds.size.x / 2f;
+		_mapBottomLeft.y -= this.m_InterfaceMap_Mesh.bounds.size.y / 2f;
+		Vector3 _mapTopRight = this.m_InterfaceMap_Transform.position;
+		_mapTopRight.x += this.m_InterfaceMap_Mesh.bounds.size.x / 2f;
+		_mapTopRight.y += this.m_InterfaceMap_Mesh.bounds.size.y / 2f;
+		Vector3 _viewBottomLeft = this.m_CameraZoom.ScreenToWorldPoint(Vector3.zero);
+		_screenTopRight.x = (float)Screen.width;
+		_screenTopRight.y = (float)Screen.height;
+		_screenTopRight.z = 0f;
+		Vector3 _viewTopRight = this.m_CameraZoom.ScreenToWorldPoint(_screenTopRight);
+		float _viewWidth = _viewTopRight.x - _viewBottomLeft.x;
+		float _viewHeight = _viewTopRight.y - _viewBottomLeft.y;
+		this.m_MaxXDown = _mapBottomLeft.x + _viewWidth / 2f;
+		this.m_MaxYDown = _mapBottomLeft.y + _viewHeight / 2f;
+		this.m_MaxXUp = _mapTopRight.x - _viewWidth / 2f;
+		this.m_MaxYUp = _mapTopRight.y - _viewHeight / 2f;
 	}
 
 	
 	private void SetupMaxs(float _sizeCamera, Vector3 _position)
 	{
-		Vector3 b = Vector3.zero;
+		Vector3 _screenTopRight = Vector3.zero;
 		this.m_CameraMax.orthographicSize = _sizeCamera;
-		Vector3 position = this.m_InterfaceMap_Transform.position;
-		position.x -= this.m_InterfaceMap_Mesh.bounds.size.x / 2f;
-		position.y -= this.m_InterfaceMap_Mesh.bounds.size.y / 2f;
-		Vector3 position2 = this.m_InterfaceMap_Transform.position;
-		position2.x += this.m_InterfaceMap_Mesh.bounds.size.x / 2f;
-		position2.y += this.m_InterfaceMap_Mesh.bounds.size.y / 2f;
-		Vector3 vector = this.m_CameraMax.ScreenToWorldPoint(Vector3.zero);
-		b.x = (float)Screen.width;
-		b.y = (float)Screen.height;
-		b.z = 0f;
-		Vector3 vector2 = this.m_CameraMax.ScreenToWorldPoint(b);
-		float num = vector2.x - vector.x;
-		float num2 = vector2.y - vector.y;
-		this.m_MaxXDown = position.x + num / 2f;
-		this.m_MaxYDown = position.y + num2 / 2f;
-		this.m_MaxXUp = position2.x - num / 2f;
-		this.m_MaxYUp = position2.y - num2 / 2f;
+		Vector3 _mapBottomLeft = this.m_InterfaceMap_Transform.position;
+		_mapBottomLeft.x -= this.m_InterfaceMap_Mesh.bounds.size.x / 2f;
+		_mapBottomLeft.y -= this.m_InterfaceMap_Mesh.bounds.size.y / 2f;
+		Vector3 _mapTopRight = this.m_InterfaceMap_Transform.position;
+		_mapTopRight.x += this.m_InterfaceMap_Mesh.bounds.size.x / 2f;
+		_mapTopRight.y += this.m_InterfaceMap_Mesh.bounds.size.y / 2f;
+		Vector3 _viewBottomLeft = this.m_CameraMax.ScreenToWorldPoint(Vector3.zero);
+		_screenTopRight.x = (float)Screen.width;
+		_screenTopRight.y = (float)Screen.height;
+		_screenTopRight.z = 0f;
+		Vector3 _viewTopRight = this.m_CameraMax.ScreenToWorldPoint(_screenTopRight);
+		float _viewWidth = _viewTopRight.x - _viewBottomLeft.x;
+		float _viewHeight = _viewTopRight.y - _viewBottomLeft.y;
+		this.m_MaxXDown = _mapBottomLeft.x + _viewWidth / 2f;
+		this.m_MaxYDown = _mapBottomLeft.y + _viewHeight / 2f;
+		this.m_MaxXUp = _mapTopRight.x - _viewWidth / 2f;
+		this.m_MaxYUp = _mapTopRight.y - _viewHeight / 2f;
 	}
 
 	
 	private void ZoomCamera(float _dif, Vector3 i_PointSame, bool _validMax = true)
 	{
-		Vector3 a = Vector3.zero;
+		Vector3 _screenPointBefore = Vector3.zero;
 		if (i_PointSame != Vector3.zero)
 		{
-			a = this.m_CameraZoom.WorldToScreenPoint(i_PointSame);
+			_screenPointBefore = this.m_CameraZoom.WorldToScreenPoint(i_PointSame);
 		}
 		this.m_CameraZoom.orthographicSize += _dif;
 		if (this.m_CameraZoom.orthographicSize > this.m_MaxOutZoom)
@@ -701,15 +699,13 @@ public class CameraWorldMap : MonoBehaviour
 		this.m_Pos = this.m_CameraTransform.position;
 		if (i_PointSame != Vector3.zero)
 		{
-			Vector3 vector = this.m_CameraZoom.WorldToScreenPoint(i_PointSame);
-			Vector3 vector2 = vector;
-			vector2.x -= a.x;
-			vector2.y -= a.y;
-			Vector3 vector3 = this.m_CameraZoom.WorldToScreenPoint(this.m_CameraTransform.position);
-			vector3.x += vector2.x;
-			vector3.y += vector2.y;
-			Vector3 vector4 = this.m_CameraZoom.ScreenToWorldPoint(vector3);
-			this.m_Pos = vector4;
+			Vector3 _screenShift = this.m_CameraZoom.WorldToScreenPoint(i_PointSame);
+			_screenShift.x -= _screenPointBefore.x;
+			_screenShift.y -= _screenPointBefore.y;
+			Vector3 _cameraScreenPos = this.m_CameraZoom.WorldToScreenPoint(this.m_CameraTransform.position);
+			_cameraScreenPos.x += _screenShift.x;
+			_cameraScreenPos.y += _screenShift.y;
+			this.m_Pos = this.m_CameraZoom.ScreenToWorldPoint(_cameraScreenPos);
 		}
 		this.ResetStyleSheets();
 		this.SetupMaxs();
