@@ -137,7 +137,7 @@ public class GameBoardManager : StateMachine4
     // Dictionnaire des case a booster (tuile = finalpower)
     public Dictionary<int, TileBoost.TilePower> m_TileToBoost = new Dictionary<int, TileBoost.TilePower>();
     // Seed de la gameboard
-    public System.Random m_Seed;
+    public System.Random m_Random;
     // Valeur de la seed de la gameboard
     public int m_SeedValue;
     // active si on veut reverser si aucun match (exemple en cas de teleportation)
@@ -305,7 +305,7 @@ public class GameBoardManager : StateMachine4
         m_Instance = this;
         // Generation de l'indice pour la seed
         m_SeedValue = UnityEngine.Random.Range(0, Int32.MaxValue);
-        m_Seed = new System.Random(m_SeedValue);
+        m_Random = new System.Random(m_SeedValue);
 
         oLastAction = CardManager.Card.None;
     }
@@ -380,7 +380,7 @@ public class GameBoardManager : StateMachine4
 
         AddTransition(States.GridInput, States.GridLoser, () => { return (GetGameMode == GameMode.TimeLimit) ? m_Timer <= 0f : false; } );
 
-        AddTransition(States.GridInput, States.GridMatcher, () => { bool oTrue = true; return m_NonActionCardWasUsed == oTrue; } );
+        AddTransition(States.GridInput, States.GridMatcher, () => m_NonActionCardWasUsed == true);
         AddTransition(States.GridInput, States.GridCleaner, () => Input.GetKey(KeyCode.Q));    // c
         AddTransition(States.GridInput, States.GridWinner, () => Input.GetKey(KeyCode.W));     // w
         AddTransition(States.GridInput, States.GridLoser, () => Input.GetKey(KeyCode.E));      // l
@@ -403,7 +403,7 @@ public class GameBoardManager : StateMachine4
         AddTransition(States.GridCleaner, States.GridFaller, () => m_TileMovingQty == 0);
 
         AddTransition(States.GridInitializer, States.GridHackRouteAppears, () => m_ItemsToPool.Count == 0);
-        AddTransition(States.GridHackRouteAppears, States.GridFaller, () => { bool oTrue = true; return m_HackRouteAppearsDone == oTrue; } );
+        AddTransition(States.GridHackRouteAppears, States.GridFaller, () => m_HackRouteAppearsDone == true);
 
         AddTransition(States.GridWinner, States.GridExploser, () => m_PowerToPlay.Count > 0);
 
@@ -896,13 +896,13 @@ public class GameBoardManager : StateMachine4
             bonus = m_TileX;
         }
         
-        float xFox = ((i_Tile % m_CurrentLevelInfo.m_Width) - m_CurrentLevelInfo.m_Width / 2) * m_TileX;
-        xFox += (m_TileX / 2f) + (m_CurrentLevelInfo.m_Width % 2 == 0 ? m_TileX / 2f : 0);
-        float yFox = ((i_Tile / m_CurrentLevelInfo.m_Width) - m_CurrentLevelInfo.m_Heigth / 2) * -m_TileX;
-        yFox += bonus;
-        yFox -= m_TileX/2f;
+        float avatarX = ((i_Tile % m_CurrentLevelInfo.m_Width) - m_CurrentLevelInfo.m_Width / 2) * m_TileX;
+        avatarX += (m_TileX / 2f) + (m_CurrentLevelInfo.m_Width % 2 == 0 ? m_TileX / 2f : 0);
+        float avatarY = ((i_Tile / m_CurrentLevelInfo.m_Width) - m_CurrentLevelInfo.m_Heigth / 2) * -m_TileX;
+        avatarY += bonus;
+        avatarY -= m_TileX/2f;
         
-        m_Avatar.SetAvatar(new Vector3(xFox, yFox, 1f), m_GameplayCamera);
+        m_Avatar.SetAvatar(new Vector3(avatarX, avatarY, 1f), m_GameplayCamera);
     }
 
     // <summary>
@@ -912,11 +912,11 @@ public class GameBoardManager : StateMachine4
     public TileInfo GenerateTile(int i_Tile, int i_FuturePosition)
     {
         GameObject go = PoolManager.Instance.GetObjectForType("Tile", false);
-        TileInfo pool = go.GetComponent<TileInfo>();
+        TileInfo newTile = go.GetComponent<TileInfo>();
 
         // Recuperation de la liste des colors
         List<TileInfo.TileColor> idColor = new List<TileInfo.TileColor>();
-        for (int i = 0; i < 5; i++)
+        for (int i = 0; i < (int)TileInfo.TileColor.Count; i++)
         {
             idColor.Add((TileInfo.TileColor)i);
         }
@@ -953,7 +953,7 @@ public class GameBoardManager : StateMachine4
                 idColor.Remove(color);
         }
 
-        pool.SetInfo(i_Tile, idColor[m_Seed.Next(0, idColor.Count)], m_GameplayCamera);
+        newTile.SetInfo(i_Tile, idColor[m_Random.Next(0, idColor.Count)], m_GameplayCamera);
 
         Vector3 newTilePosition = GetTilePosition(i_Tile, ZTilePosition);
 
@@ -969,9 +969,9 @@ public class GameBoardManager : StateMachine4
                 newTilePosition.y = m_CurrentLevelInfo.m_GridInfos[indexTile].m_CurrentTile.transform.position.y + m_TileX;
         }
 
-        pool.transform.position = newTilePosition;
+        newTile.transform.position = newTilePosition;
 
-        return pool;
+        return newTile;
     }
 
     public void PlayShowHackRoute(int i_Tile)
@@ -995,9 +995,9 @@ public class GameBoardManager : StateMachine4
 
         // Suppresion des tuiles possibles dans la liste (si la tuile est lockee, elle dans dans le logo "secret")
         // et obliger a match cette tuile
-        List<int> oTemp = new List<int>(1);
-        oTemp.Add(iTile);
-        ClearPossibility(oTemp);
+        List<int> tilesToClear = new List<int>(1);
+        tilesToClear.Add(iTile);
+        ClearPossibility(tilesToClear);
         m_MatchingPieces.Add(iTile);
     }
 
@@ -1174,9 +1174,9 @@ public class GameBoardManager : StateMachine4
         {
             // Suppresion des tuiles possibles dans la liste (si la tuile est lockee, elle dans dans le logo "secret")
             // et obliger a match cette tuile
-            List<int> oTemp = new List<int>(1);
-            oTemp.Add(index);
-            ClearPossibility(oTemp);
+            List<int> tilesToClear = new List<int>(1);
+            tilesToClear.Add(index);
+            ClearPossibility(tilesToClear);
         }
     }
 
@@ -1357,7 +1357,7 @@ public class GameBoardManager : StateMachine4
         // Verification du unclock des personnages
         // Variables
         bool bUnclockChars = false;
-        int m_CharsToShow = 0;
+        int charToShow = 0;
 
         if (CurrentUserManager.Instance.CurrentLevel > CurrentUserManager.Instance.HighestSuccessedLevel && i_Win)
         {
@@ -1379,58 +1379,58 @@ public class GameBoardManager : StateMachine4
             if (!bHadUnlock_1 && bISUnlock_1)
             {
                 bUnclockChars = true;
-                m_CharsToShow = 0;
+                charToShow = 0;
             }
 
             if (!bHadUnlock_2 && bISUnlock_2)
             {
                 bUnclockChars = true;
-                m_CharsToShow = 1;
+                charToShow = 1;
             }
 
             if (!bHadUnlock_3 && bISUnlock_3)
             {
                 bUnclockChars = true;
-                m_CharsToShow = 2;
+                charToShow = 2;
             }
 
             if (!bHadUnlock_4 && bISUnlock_4)
             {
                 bUnclockChars = true;
-                m_CharsToShow = 3;
+                charToShow = 3;
             }
 
             if (!bHadUnlock_5 && bISUnlock_5)
             {
                 bUnclockChars = true;
-                m_CharsToShow = 4;
+                charToShow = 4;
             }
         }
 
         #endregion
 
         // Gestion du score final
-        int mScore = ComboManager.Instance.CurrentScore;
+        int finalScore = ComboManager.Instance.CurrentScore;
         if (m_CurrentLevelInfo.m_TimeLimit > 0)
         {
-            mScore += (int)(m_Timer * 200);
+            finalScore += (int)(m_Timer * 200);
         }
         else if (m_CurrentLevelInfo.m_MoveLimit > 0)
         {
-            mScore += m_PlayerMoves * 1000;
+            finalScore += m_PlayerMoves * 1000;
         }
-        ComboManager.Instance.CurrentScore = mScore;
+        ComboManager.Instance.CurrentScore = finalScore;
 
         // On met le nombre d'etoiles en ce moment
-        if (mScore >= CurrentLevelInfo.m_1Star && CurrentStars < 1)
+        if (finalScore >= CurrentLevelInfo.m_1Star && CurrentStars < 1)
         {
             Instance.AddStar();
         }
-        if (mScore >= CurrentLevelInfo.m_2Star && CurrentStars < 2)
+        if (finalScore >= CurrentLevelInfo.m_2Star && CurrentStars < 2)
         {
             Instance.AddStar();
         }
-        if (mScore >= CurrentLevelInfo.m_3Star && CurrentStars < 3)
+        if (finalScore >= CurrentLevelInfo.m_3Star && CurrentStars < 3)
         {
             Instance.AddStar();
         }
@@ -1451,7 +1451,7 @@ public class GameBoardManager : StateMachine4
         PopupManager.Instance.ShowPopup(ApplicationConfig.POPUP.ResultPopup);
 
         ResultPopup popup = PopupManager.Instance.m_CurrentPopup as ResultPopup;
-        popup.Init(i_Win, bUnclockChars, m_CharsToShow, bHighestLevel);
+        popup.Init(i_Win, bUnclockChars, charToShow, bHighestLevel);
     }
 
     #endregion

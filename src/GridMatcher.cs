@@ -179,7 +179,7 @@ public class GridMatcher : State {
 				// if the new color is the same as the other colored tile, we get a normal match too!
 				//
 				// So, there are really only 4 added colors from the point of view of the player...
-				TileInfo.TileColor kRandomColor = (TileInfo.TileColor)Random.Range(0, 5);
+				TileInfo.TileColor kRandomColor = (TileInfo.TileColor)Random.Range(0, (int)TileInfo.TileColor.Count);
 				m_GameBoard.m_PowerToPlay.Add(m_GameBoard.m_MatchingPieces[0], new TileBoost(TileBoost.TilePower.ColorMagnet, kRandomColor));
 				m_GameBoard.m_PowerToPlay.Add(m_GameBoard.m_MatchingPieces[1], new TileBoost(TileBoost.TilePower.ColorMagnet, kRandomColor));
 				
@@ -456,9 +456,9 @@ public class GridMatcher : State {
 			}
 		}
 		
-		List<int> i_CaseToClear = new List<int>();
-		i_CaseToClear.Add(ctile);
-		m_GameBoard.ClearPossibility(i_CaseToClear);					
+		List<int> caseToClear = new List<int>();
+		caseToClear.Add(ctile);
+		m_GameBoard.ClearPossibility(caseToClear);					
 		
 		if (m_GameBoard.m_PiecesToRemove.Contains(ctile) == false)
 			m_GameBoard.m_PiecesToRemove.Add(ctile);
@@ -482,8 +482,8 @@ public class GridMatcher : State {
 				break;
 			case TileBoost.TilePower.FireBomb:
 
-				QuantityBasedStruct i_QBStruct = new QuantityBasedStruct(AchievementConfig.ITEM.FIRE_BOMB_FIRE_PUNCHED, 1);
-				AchievementManager.Instance.Notify(AchievementConfig.TYPE.QUANTITY_BASED, AchievementConfig.GROUP.TEST, i_QBStruct);
+				QuantityBasedStruct structToSend = new QuantityBasedStruct(AchievementConfig.ITEM.FIRE_BOMB_FIRE_PUNCHED, 1);
+				AchievementManager.Instance.Notify(AchievementConfig.TYPE.QUANTITY_BASED, AchievementConfig.GROUP.TEST, structToSend);
 
 				SupInfo = 2;
 				m_GameBoard.m_PowerToPlay.Add(ctile, new TileBoost(power, SupInfo));
@@ -495,9 +495,9 @@ public class GridMatcher : State {
 			}
 		}
 		
-		List<int> i_CaseToClear = new List<int>();
-		i_CaseToClear.Add(ctile);
-		m_GameBoard.ClearPossibility(i_CaseToClear);					
+		List<int> caseToClear = new List<int>();
+		caseToClear.Add(ctile);
+		m_GameBoard.ClearPossibility(caseToClear);					
 		
 		if (m_GameBoard.m_PiecesToRemove.Contains(ctile) == false)
 			m_GameBoard.m_PiecesToRemove.Add(ctile);
