@@ -245,10 +245,10 @@ public class CardManager : MonoBehaviour
         return m_AvatarUnlock[i_Avatar] <= i_Level;
     }
 
-    public bool IsAvatarMustLevel(int i_Level, int m_Avatar) 
+    public bool IsAvatarMustLevel(int i_Level, int i_AvatarIndex) 
     {
         Avatar l_Avatar = Avatar.Fox;
-        switch(m_Avatar)
+        switch(i_AvatarIndex)
         {
         case 0:
             l_Avatar = Avatar.Lion;

@@ -432,10 +432,10 @@ public class CurrentUserManager : MonoBehaviour {
 	}
 
 
-	private string GetLeaderboardId(CurrentUserManager.Leaderboards l)
+	private string GetLeaderboardId(CurrentUserManager.Leaderboards leaderboard)
 	{
 		string leaderboardId = String.Empty;
-		switch(l)
+		switch(leaderboard)
 		{
 			case CurrentUserManager.Leaderboards.Volcano:
 				leaderboardId = "YOUR_LEADERBOARD_ID_VOLCANO";

@@ -58,7 +58,7 @@ public class GridHackRouteAppears : State
 		{
 			if (this.m_Path01 != null)
 			{
-				this.m_Path01.SetValue(((float)this.m_TileIndexToAppear + 0f) / (float)this.m_HackRouteRef.Count);
+				this.m_Path01.SetValue((this.m_TileIndexToAppear + 0f) / this.m_HackRouteRef.Count);
 			}
 			this.m_TileToAppear = this.m_HackRouteRef[this.m_TileIndexToAppear];
 			this.m_GameBoard.PlayShowHackRoute(this.m_TileToAppear);

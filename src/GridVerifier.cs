@@ -118,40 +118,40 @@ public class GridVerifier : State {
 				foreach(KeyValuePair<int, Match.Direction> oTilePair in aMatchCases)
 				{
 					oCheckColor = m_GameBoard.GetTileColor(oTilePair.Key);
-					int							firstDirection = -1;
-					int							secondDirection = -1;
+					int							firstNeighbour = -1;
+					int							secondNeighbour = -1;
 					if (oCheckColor != TileInfo.TileColor.Count && m_GameBoard.IsLocked(oTilePair.Key) == false)
 					{
 						switch(oTilePair.Value) {
 						case Match.Direction.Top:
 						case Match.Direction.Bottom:
 							if( aMatchCases.ContainsValue( Match.Direction.Left ) )
-								firstDirection = aMatchCases.First( p => { return p.Value == Match.Direction.Left; }).Key;
+								firstNeighbour = aMatchCases.First( p => { return p.Value == Match.Direction.Left; }).Key;
 							
 							if( aMatchCases.ContainsValue( Match.Direction.Right ) )
-								secondDirection =aMatchCases.First( p => { return p.Value == Match.Direction.Right; }).Key;
+								secondNeighbour =aMatchCases.First( p => { return p.Value == Match.Direction.Right; }).Key;
 							
 							break;
 						case Match.Direction.Left:
 						case Match.Direction.Right:
 							
 							if( aMatchCases.ContainsValue( Match.Direction.Top ) )
-								firstDirection = aMatchCases.First( p => { return p.Value == Match.Direction.Top; }).Key;
+								firstNeighbour = aMatchCases.First( p => { return p.Value == Match.Direction.Top; }).Key;
 							
 							if( aMatchCases.ContainsValue( Match.Direction.Bottom ) )
-								secondDirection =aMatchCases.First( p => { return p.Value == Match.Direction.Bottom; }).Key;
+								secondNeighbour =aMatchCases.First( p => { return p.Value == Match.Direction.Bottom; }).Key;
 
 							break;
 						}
 						
-						if( firstDirection != -1 && secondDirection != -1 )
+						if( firstNeighbour != -1 && secondNeighbour != -1 )
 						{
-							if( m_GameBoard.GetTileColor(firstDirection) == oCheckColor && 
-							    m_GameBoard.GetTileColor(secondDirection) == oCheckColor )
+							if( m_GameBoard.GetTileColor(firstNeighbour) == oCheckColor && 
+							    m_GameBoard.GetTileColor(secondNeighbour) == oCheckColor )
 							{
 								m_GameBoard.m_PossibilityMatch.Add(new Match.MatchEntity(iTile, new int[] {	oTilePair.Key, 
-									firstDirection, 
-									secondDirection 
+									firstNeighbour, 
+									secondNeighbour 
 								}
 								)
 								);

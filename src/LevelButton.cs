@@ -62,9 +62,9 @@ public class LevelButton : MonoBehaviour
 		m_AnimLevel.Stop();
 		m_AnimLevel.Play();
 
-		int i_Level = int.Parse(m_LevelID.Text);
+		int level = int.Parse(m_LevelID.Text);
 		PopupManager.Instance.ShowPopup(ApplicationConfig.POPUP.LevelInfoPopup, 3, false, null);
 		LevelInfoPopup currentpopup = PopupManager.Instance.m_CurrentPopup as LevelInfoPopup;
-		currentpopup.Init(i_Level);
+		currentpopup.Init(level);
 	}
 }

@@ -197,15 +197,15 @@ public class MapManager: MonoBehaviourDravatro
                 // Launch specificied level file        
                 if (ptr.hitInfo.collider != null && ptr.hitInfo.collider.tag == "WorldNodes")
                 {
-                    NodeCollider l_cTmpCollider = ptr.hitInfo.collider.GetComponent<NodeCollider>();
-                    if (m_CurrentNode == l_cTmpCollider)
+                    NodeCollider l_ClickedNode = ptr.hitInfo.collider.GetComponent<NodeCollider>();
+                    if (m_CurrentNode == l_ClickedNode)
                     {
                         FabricManagerExt.Instance.PlaySFX_2D(FabricManagerExt.SoundEvent.ui_tz_clic);
-                        string levelToLaunch = l_cTmpCollider.transform.parent.name;
+                        string levelToLaunch = l_ClickedNode.transform.parent.name;
                         int index = int.Parse(levelToLaunch.Replace("Level", string.Empty));
                         if (index <= (CurrentUserManager.Instance.HighestSuccessedLevel + 2))
                         {
-                            l_cTmpCollider.OnPlayerClick();
+                            l_ClickedNode.OnPlayerClick();
                             m_MapNavigator.FocusOnLevel(index);
                             
                             if (LivesManager.Instance.CheckIfLivesRemaining())

@@ -62,36 +62,36 @@ public class MovesLimit : MonoBehaviour
         m_MoveText.Text = i_Moves.ToString("N0");
 	}
 
-	void UpdateText(int i_Text)
+	void UpdateText(int i_Time)
 	{ 
-		int tempMoves = int.Parse(m_MoveText.Text);
-		if(i_Text > tempMoves && tempMoves != 0)
+		int tempTime = int.Parse(m_MoveText.Text);
+		if(i_Time > tempTime && tempTime != 0)
         {
-			m_TimeTxt.Text = "+"+(i_Text-tempMoves);
+			m_TimeTxt.Text = "+"+(i_Time-tempTime);
 			m_TimeFX.Play(m_AnimGainMoveId);
 		}
 
 		//show and hide the "last chance" text
-		if (i_Text <= 9 && !m_MoveLeftFX.IsPlaying(m_AnimMoveLeftId)
-		    && i_Text != 0)
+		if (i_Time <= 9 && !m_MoveLeftFX.IsPlaying(m_AnimMoveLeftId)
+		    && i_Time != 0)
 		{
 			m_MoveLeftFX.Play(m_AnimMoveLeftId);
 			GameBoardManager.Instance.m_Avatar.PlayAnimSad();
         }
-		else if(i_Text > 9 && m_MoveLeftFX.isPlaying)
+		else if(i_Time > 9 && m_MoveLeftFX.isPlaying)
 		{
 			m_MoveLeftFX.Play(m_AnimMoveLeftResetId);
 		}
 		//clock tick 
-		if (i_Text <= 9 && i_Text != m_PreviousTime
-		    && i_Text != 0)
+		if (i_Time <= 9 && i_Time != m_PreviousTime
+		    && i_Time != 0)
 		{
 			FabricManagerExt.Instance.PlaySFX_2D(FabricManagerExt.SoundEvent.ui_tz_timer01);
-			m_PreviousTime = i_Text;
+			m_PreviousTime = i_Time;
 		}
 
 		m_Text.Text = LocalizationManager.Instance.GetString("id_InGame_Time");
-        m_MoveText.Text = i_Text.ToString("00");
+        m_MoveText.Text = i_Time.ToString("00");
     }
 
 	private void RemoveText()

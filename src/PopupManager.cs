@@ -449,7 +449,7 @@ public class PopupManager : MonoBehaviour
 		{
 			m_CurrentPopup = m_ListPopup[t_Count - 1];
 			
-			m_HighestPriority = (int) m_CurrentPopup.m_Priority;
+			m_HighestPriority = m_CurrentPopup.m_Priority;
 			
 			if (t_iPopup == m_ListPopup.Count)
 			{
@@ -459,12 +459,12 @@ public class PopupManager : MonoBehaviour
 		{
 			m_HighestPriority = m_PriorityDefault;
 			UIManager.instance.RemoveCamera(0);
-			EZCameraSettings listCamera;
+			EZCameraSettings t_CameraSettings;
 			for (int i = 0; i < UIManager.instance.m_ListCameraSettings.Count; i++)
 			{
-				listCamera = UIManager.instance.m_ListCameraSettings [i];
+				t_CameraSettings = UIManager.instance.m_ListCameraSettings [i];
 				
-				UIManager.instance.AddCamera (listCamera.camera, listCamera.mask, listCamera.rayDepth, i);
+				UIManager.instance.AddCamera (t_CameraSettings.camera, t_CameraSettings.mask, t_CameraSettings.rayDepth, i);
 			}
 			m_CurrentPopup = null;
 			UIManager.instance.m_ListCameraSettings.Clear ();

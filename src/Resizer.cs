@@ -43,10 +43,10 @@ public class Resizer : MonoBehaviour {
 			
 				float size = m_PackedSprite.width;
 				
-				Vector3 up = m_Collider.size;
-				up.x = size;
-				up.y = size;
-				m_Collider.size = up;
+				Vector3 colliderSize = m_Collider.size;
+				colliderSize.x = size;
+				colliderSize.y = size;
+				m_Collider.size = colliderSize;
 			}
 		}
 	}

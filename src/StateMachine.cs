@@ -119,11 +119,11 @@ public class StateMachine
 
 	void CallBackLoad()
 	{
-		Callback lo_UnloadCallback = m_NewStateList[ m_CurrentState ].mo_LoadStateCallback;
+		Callback lo_LoadCallback = m_NewStateList[ m_CurrentState ].mo_LoadStateCallback;
 
-		if( lo_UnloadCallback != null )
+		if( lo_LoadCallback != null )
 		{
-			lo_UnloadCallback();
+			lo_LoadCallback();
 		}
 	}
 	
