@@ -76,11 +76,11 @@ namespace UnityEngine
 			Collect(this, i_Type, i_IncludeInactive, l_Found);
 			return l_Found.ToArray();
 		}
-		static void Collect(GameObject i_Go, Type i_Type, bool i_Inactive, List<Component> i_Found)
+		static void Collect(GameObject i_Go, Type i_Type, bool i_IncludeInactive, List<Component> i_Found)
 		{
-			if (!i_Inactive && !i_Go.activeInHierarchy) return;
+			if (!i_IncludeInactive && !i_Go.activeInHierarchy) return;
 			i_Found.AddRange(i_Go.GetComponents(i_Type));
-			foreach (Transform l_Child in i_Go.transform.m_Children.ToArray()) Collect(l_Child.gameObject, i_Type, i_Inactive, i_Found);
+			foreach (Transform l_Child in i_Go.transform.m_Children.ToArray()) Collect(l_Child.gameObject, i_Type, i_IncludeInactive, i_Found);
 		}
 
 		public void SendMessage(string i_Method) { SendMessage(i_Method, null, false, SendMessageOptions.RequireReceiver); }

@@ -116,10 +116,10 @@ namespace UnityEngine
 			if (!s_Prefabs.TryGetValue(i_Path, out l_P)) return null;
 			if (l_P.m_Asset == null)
 			{
-				bool l_Was = s_BuildingAsset;
+				bool l_WasBuildingAsset = s_BuildingAsset;
 				s_BuildingAsset = true;
 				try { l_P.m_Asset = l_P.m_Build(); }
-				finally { s_BuildingAsset = l_Was; }
+				finally { s_BuildingAsset = l_WasBuildingAsset; }
 			}
 			return l_P.m_Asset;
 		}
